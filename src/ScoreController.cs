@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class ScoreController : MonoBehaviour {
+    
+    [SerializeField] private GameObject objUtil;
+    [SerializeField] private Image imgScoreNumN____;
+    [SerializeField] private Image imgScoreNum_N___;
+    [SerializeField] private Image imgScoreNum__N__;
+    [SerializeField] private Image imgScoreNum___N_;
+    [SerializeField] private Image imgScoreNum____N;
+    
+    private CommonUtil _commonUtil;
+    private SpriteChache _spriteChache;
+        
+    private void Awake() {
+        _commonUtil = objUtil.GetComponent<CommonUtil>();
+        _spriteChache = objUtil.GetComponent<SpriteChache>();
+    }
+
+    private void Start() {
+    }
+
+    private void Update() {
+    }
+
+    /// <summary>
+    /// Only five digits are drawn, and nothing here blanks a negative value the way dispResultScore
+    /// does.
+    /// </summary>
+    public void dispScore(int score) {
+        var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
+        var score_N___N = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
+        var score__N__N = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
+        var score___N_N = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
+        var score____NN = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
+        imgScoreNumN____.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
+        imgScoreNum_N___.sprite = _spriteChache.getScoreNumSprite(score_N___N);
+        imgScoreNum__N__.sprite = _spriteChache.getScoreNumSprite(score__N__N);
+        imgScoreNum___N_.sprite = _spriteChache.getScoreNumSprite(score___N_N);
+        imgScoreNum____N.sprite = _spriteChache.getScoreNumSprite(score____NN);
+    }
+
+    // 雑魚フェーズの通過の際獲得する得点
+    public int getZakoPhaseScore(int clashZakoCount, LocalGameData.ATTACK_RANK attackRank) {
+        var score = 0;
+        switch (attackRank) {
+            case LocalGameData.ATTACK_RANK.BOO: break;
+            case LocalGameData.ATTACK_RANK.NICE: score += 100; break;
+            case LocalGameData.ATTACK_RANK.GOOD: score += 300; break;
+            case LocalGameData.ATTACK_RANK.VERY_GOOD: score += 1000; break;
+        }
+        return score;
+    }
+
+    // ボスフェーズの通過の際獲得する得点
+    public int getBossPhaseScore(LocalGameData.ATTACK_RANK attackRank) {
+        var score = 0;
+        switch (attackRank) {
+            case LocalGameData.ATTACK_RANK.BOO: break;
+            case LocalGameData.ATTACK_RANK.NICE: score += 100; break;
+            case LocalGameData.ATTACK_RANK.GOOD: score += 300; break;
+            case LocalGameData.ATTACK_RANK.VERY_GOOD: score += 1000; break;
+        }
+        return score;
+    }
+}
