@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+// Small helpers for the scene tables: create an object with its components, and find it again by name.
+static class Kit
+{
+    static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+
+    public static GameObject Obj(string name, GameObject parent = null, bool active = true, params Type[] components)
+    {
+        var go = new GameObject(name);
+        if (parent != null)
+        {
+            go.transform.SetParent(parent.transform, false);
+        }
+        foreach (var type in components)
+        {
+            go.AddComponent(type);
+        }
+        go.SetActive(active);
+        made[name] = go;
+        return go;
+    }
+
+    public static T Get<T>(string name)
+    {
+        return made[name].GetComponent<T>();
+    }
+
+    public static Animator Anim(string name)
+    {
+        return Get<Animator>(name);
+    }
+
+    // Sets a field (any visibility) of a component, as the inspector would: scalars, arrays of a given length, references.
+    public static void Set(object component, string field, object value)
+    {
+        var type = component.GetType();
+        System.Reflection.FieldInfo info = null;
+        for (; info == null && type != null; type = type.BaseType)
+        {
+            info = type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+        }
+        info.SetValue(component, value);
+    }
+}

@@ -1,0 +1,99 @@
+// Stands in for UnityEngine.UI (Graphic, Image, Text, Selectable, Button, Toggle), UnityEngine.EventSystems
+// (UIBehaviour), TMPro (TMP_Text, TextMeshProUGUI), and the namespaces the game imports but never uses
+// (UnityEngine.Events, UnityEngine.SocialPlatforms(.GameCenter)): only the state the game reads and writes.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive()
+        {
+            return enabled && gameObject.activeInHierarchy;
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.EventSystems;
+
+    public abstract class Graphic : UIBehaviour
+    {
+        public virtual Color color { get; set; } = Color.white;
+
+        public RectTransform rectTransform => (RectTransform)transform;
+    }
+
+    public abstract class MaskableGraphic : Graphic
+    {
+    }
+
+    public class Image : MaskableGraphic
+    {
+        float fill = 1f;
+
+        public Sprite sprite { get; set; }
+
+        public float fillAmount
+        {
+            get { return fill; }
+            set { fill = Mathf.Clamp01(value); }
+        }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        Image target;
+
+        // The target graphic: the Image on the same object unless one is set.
+        public Image image
+        {
+            get { return target ?? GetComponent<Image>(); }
+            set { target = value; }
+        }
+    }
+
+    public class Button : Selectable
+    {
+    }
+
+    public class Toggle : Selectable
+    {
+        public bool isOn { get; set; }
+    }
+}
+
+namespace TMPro
+{
+    public abstract class TMP_Text : UnityEngine.UI.MaskableGraphic
+    {
+        public virtual string text { get; set; } = "";
+    }
+
+    public class TextMeshProUGUI : TMP_Text
+    {
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface ILocalUser
+    {
+    }
+}
+
+namespace UnityEngine.SocialPlatforms.GameCenter
+{
+    public class GameCenterPlatform
+    {
+    }
+}

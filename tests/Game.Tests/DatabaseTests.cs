@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The save data through the game's own Access classes, on a fresh MB.sqlite made from StreamingAssets/MB.sql.
+public class DatabaseTests : IDisposable
+{
+    public DatabaseTests()
+    {
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.sln")))
+        {
+            root = Path.GetDirectoryName(root);
+        }
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("dbtest").FullName;
+        Application.streamingAssetsPath = Path.Combine(root, "StreamingAssets");
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Application.persistentDataPath, true);
+    }
+
+    [Fact]
+    public void FirstStartCopiesTemplateRowAndLanguageIsSaved()
+    {
+        // As TitleSceneManager.initDGameData: no row 1 yet, so row 0 is inserted as row 1.
+        DGameAccess game = new DGameAccess();
+        Assert.Empty(game.selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 1));
+        DGameEntity template = game.selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 0)[0];
+        template.Idx = 1;
+        game.insertData(template);
+        DGameEntity live = new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 1)[0];
+        Assert.Equal(0, live.TotalScore);
+
+        MSystemAccess system = new MSystemAccess();
+        Assert.Equal(0, system.selectData()[0].Language);
+        system.updateData(MSystemAccess.LANGUAGE, 2);
+        Assert.Equal(2, new MSystemAccess().selectData()[0].Language);
+    }
+
+    [Fact]
+    public void EveryAccessClassReadsItsRows()
+    {
+        Assert.Single(new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_ALL));
+        Assert.Single(new MSystemAccess().selectData());
+        Assert.Equal(3, new MStageAccess().selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_ALL).Count);
+        Assert.Equal(8, new MBossAccess().selectData(MBossAccess.SELECT_PATERN.M_BOSS_SELECT_ALL).Count);
+        Assert.Equal(7, new MBossAccess().selectData(MBossAccess.SELECT_PATERN.M_BOSS_SELECT_BY_STAGE, 3)[0].BossNo);
+        Assert.NotEmpty(new MBossEventAccess().selectData(MBossEventAccess.SELECT_PATERN.M_BOSS_EVENT_SELECT_ALL));
+        Assert.NotEmpty(new MBossEventTextAccess().selectData(MBossEventTextAccess.SELECT_PATERN.M_BOSS_EVENT_TEXT_SELECT_ALL));
+        Assert.Equal(11, new MAlbumAccess().selectData(MAlbumAccess.SELECT_PATERN.M_ALBUM_SELECT_ALL).Count);
+        Assert.Equal(22, new MAlbumLocalizeAccess().selectData(MAlbumLocalizeAccess.SELECT_PATERN.M_ALBUM_LOCALIZE_SELECT_ALL).Count);
+        Assert.Equal(12, new MAlertAccess().selectData(MAlertAccess.SELECT_PATERN.M_ALERT_SELECT_ALL).Count);
+        Assert.NotEmpty(new MEndingTextAccess().selectData(MEndingTextAccess.SELECT_PATERN.M_ENDING_TEXT_SELECT_ALL));
+        Assert.NotEmpty(new MResultPoemAccess().selectData(MResultPoemAccess.SELECT_PATERN.M_RESULT_POEM_SELECT_ALL));
+        Assert.NotEmpty(new MResultPoemLocalizeAccess().selectData(MResultPoemLocalizeAccess.SELECT_PATERN.M_RESULT_POEM_SELECT_ALL));
+        Assert.NotEmpty(new MTipsAccess().selectData(MTipsAccess.SELECT_PATERN.M_TIPS_SELECT_ALL));
+        Assert.NotEmpty(new MTipsTextAccess().selectData(MTipsTextAccess.SELECT_PATERN.M_TIPS_TEXT_SELECT_ALL));
+        Assert.Equal(8, new MTutorialAccess().selectData(MTutorialAccess.SELECT_PATERN.M_TUTORIAL_SELECT_ALL).Count);
+    }
+
+    [Fact]
+    public void FailingStatementAndWrongRowLengthThrow()
+    {
+        Assert.Throws<SqliteException>(() => new SqliteDatabase("MB.sqlite").ExecuteNonQuery("Update M_Nothing Set A = 1"));
+
+        DataTable table = new DataTable();
+        table.Columns.Add("A");
+        Assert.Throws<IndexOutOfRangeException>(() => table.AddRow(new object[] { 1, 2 }));
+    }
+}

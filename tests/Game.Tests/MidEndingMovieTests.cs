@@ -1,0 +1,84 @@
+using Host;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class MidEndingMovieTests
+{
+    static T Find<T>(string name)
+    {
+        return GameObject.Find(name).GetComponent<T>();
+    }
+
+    // Loads the next scene through MidScene without the loading screen, as GameScene's toTitle / toEnding do.
+    static void ThroughMidScene(GlobalData.SCENE_TYPE next)
+    {
+        GlobalData.Instance.nextScene = next;
+        GlobalData.Instance.sceneChangeLoad = false;
+        SceneManager.LoadScene("MidScene");
+    }
+
+    [Fact]
+    public void J10_LoadingShowsTipCountsPlayAndWaitsForTap()
+    {
+        using var s = new Session(lang: "ja", seed: 1);
+        int playCount = new MStageAccess().selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, 1)[0].PlayCount;
+        s.Do("tapGameStart", "tapStage 1", "wait 1.5");
+        Assert.Equal("MidScene", Engine.CurrentScene);
+        var tip = Object.FindObjectOfType<TipsController>().tipsEntity;
+        Assert.Equal(new MTipsTextAccess().selectData(MTipsTextAccess.SELECT_PATERN.M_TIPS_TEXT_SELECT_BY_KEY, tip.TipsNo, 1)[0].TipsText, Find<TextMeshProUGUI>("TxtTipsText").text);
+        Assert.Null(GameObject.Find("TxtPleaseTapScreen"));
+        s.Do("toNextScene", "wait 8");
+        Assert.Equal("MidScene", Engine.CurrentScene);
+        Assert.NotNull(GameObject.Find("TxtPleaseTapScreen"));
+        Assert.Equal(1f, Find<UnityEngine.UI.Image>("ImgLoadingGage").fillAmount);
+        Assert.Equal(tip.DispCount + 1, new MTipsAccess().selectData(MTipsAccess.SELECT_PATERN.M_TIPS_SELECT_BY_KEY, tip.TipsNo)[0].DispCount);
+        Assert.Equal(playCount + 1, new MStageAccess().selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, 1)[0].PlayCount);
+        s.Do("toNextScene", "wait 0.5");
+        Assert.Equal("GameScene", Engine.CurrentScene);
+
+        ThroughMidScene(GlobalData.SCENE_TYPE.SCENE_TITLE);
+        s.Do("wait 0.05");
+        Assert.Equal("MidScene", Engine.CurrentScene);
+        s.Do("wait 0.1");
+        Assert.Equal("TitleScene", Engine.CurrentScene);
+    }
+
+    [Fact]
+    public void J26_EndingTextFinishingTapThankYouToTitle()
+    {
+        using var s = new Session(lang: "ja", seed: 1);
+        ThroughMidScene(GlobalData.SCENE_TYPE.SCENE_ENDING);
+        string output = s.Do("wait 0.5");
+        Assert.Equal("EndingScene", Engine.CurrentScene);
+        Assert.Contains("♪ bgm_ending", output);
+        Assert.Equal("最後の敵は倒れた。", Find<TextMeshProUGUI>("TxtEndingText0").text);
+        s.Do("wait 9");
+        Assert.Equal("光は遠くへ消えた。", Find<TextMeshProUGUI>("TxtEndingText0").text);
+        output = s.Do("screenTap", "screenTapOff", "wait 12");
+        Assert.DoesNotContain("se_breaking", output);
+        Assert.Contains("♪ se_exhaust", output);
+        output = s.Do("screenTap", "screenTapOff", "wait 10");
+        Assert.Contains("♪ se_breaking", output);
+        Assert.Contains("♪ se_poem", output);
+        Assert.Equal(1f, Find<CanvasGroup>("ObjFotterButton").alpha);
+        s.Do("tapResultToTitle", "wait 0.5");
+        Assert.Equal("TitleScene", Engine.CurrentScene);
+    }
+
+    [Fact]
+    public void J27_TwoTapsToTheBigExplosion()
+    {
+        using var s = new Session(lang: "ja", seed: 1, scene: "MovieScene");
+        s.Do("tapScreen", "wait 2", "tapScreen", "wait 1.5");
+        Assert.Equal(5, GameObject.Find("ObjMovieFireExplosion").transform.childCount);
+        s.Do("wait 3");
+        foreach (Transform zako in GameObject.Find("ObjMovieZako1").transform)
+        {
+            Assert.InRange((int)zako.GetComponent<Animator>().GetParam("MovieClash"), 1, 4);
+        }
+        Assert.Equal(0.6f, Find<SpriteRenderer>("SprtBlack").color.a, 3);
+        Assert.Equal(true, Find<Animator>("ObjExplosion").GetParam("Explosion"));
+    }
+}
