@@ -30,6 +30,7 @@ namespace Host
             {
                 return;
             }
+            filled.RemoveWhere(r => r == null);   // destroyed
             build = new List<GameObject>();
             foreach (var r in Engine.Roots.Append(root).Where(r => !filled.Contains(r)).Distinct())
             {

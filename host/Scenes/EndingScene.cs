@@ -16,7 +16,6 @@ static class EndingScene
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil));
 
         var bg = Kit.Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
-        Kit.Obj("SprtSky", bg, true, typeof(SpriteRenderer));
         Kit.Obj("SprtBlackGround", bg, true, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0.75f);
         Kit.Set(bg.GetComponent<BackGroundController>(), "objCloud", new[] { Clouds("ObjCloud1", bg), Clouds("ObjCloud2", bg), Clouds("ObjCloud3", bg) });
         Kit.Set(bg.GetComponent<BackGroundController>(), "bgChangeTweenTime", 2f);

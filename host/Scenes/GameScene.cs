@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
@@ -12,29 +11,24 @@ static class GameScene
         Engine.RegisterScene("GameScene", Build);
     }
 
-    static GameObject Obj(string name, GameObject parent, bool active, params Type[] components)
-    {
-        return Kit.Obj(name, parent, active, components);
-    }
-
     static void Images(GameObject parent, params string[] names)
     {
         foreach (var name in names)
         {
-            Obj(name, parent, true, typeof(Image));
+            Kit.Obj(name, parent, true, typeof(Image));
         }
     }
 
     static void Build()
     {
         // Created before ObjGame: SpriteChache and the gauge's Start must run before GameSceneController.Start.
-        Obj("ObjUtil", null, true, typeof(CommonUtil), typeof(SpriteChache));
-        Obj("ObjTimingGage", null, true, typeof(TimingGageController), typeof(CanvasGroup));
+        Kit.Obj("ObjUtil", null, true, typeof(CommonUtil), typeof(SpriteChache));
+        Kit.Obj("ObjTimingGage", null, true, typeof(TimingGageController), typeof(CanvasGroup));
 
-        var backGround = Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
-        var cloud = Obj("ObjCloud1", backGround, true, typeof(CloudController));
+        var backGround = Kit.Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
+        var cloud = Kit.Obj("ObjCloud1", backGround, true, typeof(CloudController));
         var clouds = cloud.GetComponent<CloudController>();
-        clouds.cloud = new[] { Obj("SprtCloud1", cloud, true, typeof(SpriteRenderer)), Obj("SprtCloud2", cloud, true, typeof(SpriteRenderer)) };
+        clouds.cloud = new[] { Kit.Obj("SprtCloud1", cloud, true, typeof(SpriteRenderer)), Kit.Obj("SprtCloud2", cloud, true, typeof(SpriteRenderer)) };
         clouds.cloud[0].transform.localPosition = new Vector3(2f, 0f, 0f);
         clouds.cloud[1].transform.localPosition = new Vector3(-2f, 0f, 0f);
         clouds.moveSpeed = 60f;
@@ -42,7 +36,7 @@ static class GameScene
 
         // The rider: intro -> standbyAfter; ready pose (Attack 9); jump (Attack 1-3, ToAttack) -> explosion, clash;
         // landing, failed, revival and winning clips each call back at their end.
-        var player = Obj("ObjPlayer", null, true, typeof(Animator), typeof(PlayerAnimation));
+        var player = Kit.Obj("ObjPlayer", null, true, typeof(Animator), typeof(PlayerAnimation));
         var rider = player.GetComponent<Animator>();
         Kit.Set(player.GetComponent<PlayerAnimation>(), "animator", rider);
         rider.OnStart((1.5f, "standbyAfter"));
@@ -53,98 +47,99 @@ static class GameScene
         rider.OnParam("Revival", true, (0.8f, "revivalSlideAfter"));
         rider.OnParam("Winning", true, (1.0f, "winningAfter"));
 
-        Obj("ObjZakoBack", null, true, typeof(ZakoBackController));
-        Obj("ObjZakoFront", null, true, typeof(ZakoFrontController));
-        Obj("ObjBoss", null, true, typeof(BossController));
-        var fire = Obj("ObjFireEffect", null, true, typeof(FireEffectController)).GetComponent<FireEffectController>();
+        Kit.Obj("ObjZakoBack", null, true, typeof(ZakoBackController));
+        Kit.Obj("ObjZakoFront", null, true, typeof(ZakoFrontController));
+        Kit.Obj("ObjBoss", null, true, typeof(BossController));
+        var fire = Kit.Obj("ObjFireEffect", null, true, typeof(FireEffectController)).GetComponent<FireEffectController>();
         for (int level = 1; level <= 3; level++)
         {
             Kit.Set(fire, "objExplosionLv" + level + "_Prfb", Prefabs.Explosion(level));
         }
 
-        var header = Obj("ObjHeader", null, true, typeof(HeaderController), typeof(CanvasGroup));
-        Obj("ObjScore", header, true, typeof(ScoreController));
-        Obj("ObjRemainingZako", header, true, typeof(RemainingZakoController), typeof(CanvasGroup));
-        var bossHp = Obj("ObjBossHp", null, true);
+        var header = Kit.Obj("ObjHeader", null, true, typeof(HeaderController), typeof(CanvasGroup));
+        Kit.Obj("ObjScore", header, true, typeof(ScoreController));
+        Kit.Obj("ObjRemainingZako", header, true, typeof(RemainingZakoController), typeof(CanvasGroup));
+        var bossHp = Kit.Obj("ObjBossHp", null, true);
         Images(bossHp, "ImgBossHpGage", "ImgBossHpDamageGage", "ImgBossHpDamageGageInner");
-        Obj("ObjAppearBoss", null, true, typeof(AppearBossController));
-        Obj("ObjAttackRank", null, true, typeof(AttackRankController), typeof(Animator)).GetComponent<Animator>()
+        Kit.Obj("ObjAppearBoss", null, true, typeof(AppearBossController));
+        Kit.Obj("ObjAttackRank", null, true, typeof(AttackRankController), typeof(Animator)).GetComponent<Animator>()
             .OnParam("DispAttackRank", true, (0.6f, "dispAfter"));
 
-        var caution = Obj("ObjCaution", null, false, typeof(CautionController), typeof(Animator));
+        var caution = Kit.Obj("ObjCaution", null, false, typeof(CautionController), typeof(Animator));
+        Images(caution, "ImgCautionLineInner1", "ImgCautionLineInner2");
         Kit.Set(caution.GetComponent<CautionController>(), "animator", caution.GetComponent<Animator>());
         caution.GetComponent<Animator>().OnParam("DispCaution", true, (0.1f, "playCautionSE"), (1.5f, "dispCationAfter"));
 
-        var bossEvent = Obj("ObjBossEvent", null, false, typeof(BossEventController));
-        Obj("ImgBossEventBustUp", bossEvent, true, typeof(Image), typeof(CanvasGroup));
-        Obj("ImgFukidashi", bossEvent, true, typeof(Image), typeof(Animator));
+        var bossEvent = Kit.Obj("ObjBossEvent", null, false, typeof(BossEventController));
+        Kit.Obj("TxtEventBossNm", Kit.Obj("ImgBossEventBustUp", bossEvent, true, typeof(Image), typeof(CanvasGroup)), true, typeof(TextMeshProUGUI));
+        Kit.Obj("TxtEvent", Kit.Obj("ImgFukidashi", bossEvent, true, typeof(Image), typeof(Animator)), true, typeof(TextMeshProUGUI));
 
-        Obj("PnlFailed", null, false, typeof(FailedController));
+        Images(Kit.Obj("PnlFailed", null, false, typeof(FailedController)), "ImgFailedText", "ImgFailedComma1", "ImgFailedComma2", "ImgFailedComma3", "TxtPleaseTapScreen");
         BuildResult();
 
-        var alert = Obj("ObjContinueAlert", null, false, typeof(ContinueAlertController), typeof(Animator));
+        var alert = Kit.Obj("ObjContinueAlert", null, false, typeof(ContinueAlertController), typeof(Animator));
         alert.GetComponent<Animator>().OnParam("MovieWait", true, (1.0f, "movieWaitProgressFullAfter"));
-        var frame = Obj("ImgAlertFrame", alert, true, typeof(Image));
-        Obj("BtnContinueYes", frame, true, typeof(Button), typeof(Image));
-        Obj("BtnContinueNo", frame, true, typeof(Button), typeof(Image));
-        Images(Obj("ObjMovieWait", alert, false), "ImgMovieWaitGage");
+        var frame = Kit.Obj("ImgAlertFrame", alert, true, typeof(Image));
+        Kit.Obj("BtnContinueYes", frame, true, typeof(Button), typeof(Image));
+        Kit.Obj("BtnContinueNo", frame, true, typeof(Button), typeof(Image));
+        Images(Kit.Obj("ObjMovieWait", alert, false), "ImgMovieWaitGage");
 
-        var cutIn = Obj("ObjCutIn", null, false, typeof(CutInController));
-        var cutInEffect = Obj("ObjCutInEffect", cutIn, true, typeof(CanvasGroup));
-        Obj("ImgCutInEffect", cutInEffect, true, typeof(Image), typeof(Animator));
+        var cutIn = Kit.Obj("ObjCutIn", null, false, typeof(CutInController));
+        var cutInEffect = Kit.Obj("ObjCutInEffect", cutIn, true, typeof(CanvasGroup));
+        Kit.Obj("ImgCutInEffect", cutInEffect, true, typeof(Image), typeof(Animator));
         Images(cutInEffect, "ImgCutInPlayer");
-        Obj("BtnPush", cutIn, true, typeof(Button), typeof(Image));
+        Kit.Obj("BtnPush", cutIn, true, typeof(Button), typeof(Image));
 
         // The tutorial has its own demo gauge; its fields must not reach the game's ObjTimingGage.
-        var tutorial = Obj("ObjTutorial", null, false, typeof(TutorialController));
+        var tutorial = Kit.Obj("ObjTutorial", null, false, typeof(TutorialController));
         var tutorialCtrl = tutorial.GetComponent<TutorialController>();
-        Obj("ImgTutorialFrame", tutorial, true, typeof(Image), typeof(CanvasGroup));
-        Obj("BtnTutorialNext", tutorial, true, typeof(Button), typeof(Image));
-        Obj("BtnTutorialClose", tutorial, true, typeof(Button), typeof(Image));
-        Images(Obj("ObjTutorialHand", tutorial, false), "ImgTutorialHandShadow", "ImgTutorialHand", "ImgTutorialTapEffect");
-        var demoGage = Obj("ObjTutorialTimingGage", tutorial, false, typeof(CanvasGroup));
+        Kit.Obj("ImgTutorialFrame", tutorial, true, typeof(Image), typeof(CanvasGroup));
+        Kit.Obj("BtnTutorialNext", tutorial, true, typeof(Button), typeof(Image));
+        Kit.Obj("BtnTutorialClose", tutorial, true, typeof(Button), typeof(Image));
+        Images(Kit.Obj("ObjTutorialHand", tutorial, false), "ImgTutorialHandShadow", "ImgTutorialHand", "ImgTutorialTapEffect");
+        var demoGage = Kit.Obj("ObjTutorialTimingGage", tutorial, false, typeof(CanvasGroup));
         Kit.Set(tutorialCtrl, "objTimingGage", demoGage);
         foreach (var part in new[] { "Frame", "", "Rank0", "Rank1", "Rank2", "Rank3" })
         {
-            Kit.Set(tutorialCtrl, "imgTimingGage" + part, Obj("ImgTutorialTimingGage" + part, demoGage, true, typeof(Image)).GetComponent<Image>());
+            Kit.Set(tutorialCtrl, "imgTimingGage" + part, Kit.Obj("ImgTutorialTimingGage" + part, demoGage, true, typeof(Image)).GetComponent<Image>());
         }
 
-        Obj("ObjTapManager", null, true, typeof(GameTapManager));
+        Kit.Obj("ObjTapManager", null, true, typeof(GameTapManager));
 
-        Obj("ObjGame", null, true, typeof(LocalGameData), typeof(DataController), typeof(MainTransaction), typeof(GameSceneController));
+        Kit.Obj("ObjGame", null, true, typeof(LocalGameData), typeof(DataController), typeof(MainTransaction), typeof(GameSceneController));
     }
 
     // Result panel: background -> score, wanted poster -> bounty, score-up, winning poem, footer buttons.
     static void BuildResult()
     {
-        var result = Obj("PnlResult", null, false, typeof(ResultController));
-        Obj("ImgResultBackGround", result, true, typeof(Image), typeof(Animator), typeof(AnimationController)).GetComponent<Animator>()
+        var result = Kit.Obj("PnlResult", null, false, typeof(ResultController));
+        Kit.Obj("ImgResultBackGround", result, true, typeof(Image), typeof(Animator), typeof(AnimationController)).GetComponent<Animator>()
             .OnParam("IsDisp", true, (1.0f, "dispResultBackGroundAfter"));
-        Obj("SprtBackGround", result, true, typeof(SpriteRenderer));
-        Images(Obj("ObjResultScore", result, true), "ImgResultScoreN____", "ImgResultScore_N___", "ImgResultScore__N__", "ImgResultScore___N_", "ImgResultScore____N");
+        Kit.Obj("SprtBackGround", result, true, typeof(SpriteRenderer));
+        Images(Kit.Obj("ObjResultScore", result, true), "ImgResultScoreN____", "ImgResultScore_N___", "ImgResultScore__N__", "ImgResultScore___N_", "ImgResultScore____N");
 
-        var wanted = Obj("ObjWanted", result, false, typeof(Animator), typeof(AnimationController));
+        var wanted = Kit.Obj("ObjWanted", result, false, typeof(Animator), typeof(AnimationController));
         wanted.GetComponent<Animator>().OnParam("IsDisp", true, (0.8f, "dispWantedAfter"));
         Images(wanted, "ImgResultBossWanted", "ImgResultBossWantedBustUp", "ImgResultBossWantedBlackMark");
-        Images(Obj("ObjResultBossScore", wanted, false, typeof(CanvasGroup)), "ImgResultBossScoreN____", "ImgResultBossScore_N___", "ImgResultBossScore__N__", "ImgResultBossScore___N_", "ImgResultBossScore____N");
+        Images(Kit.Obj("ObjResultBossScore", wanted, false, typeof(CanvasGroup)), "ImgResultBossScoreN____", "ImgResultBossScore_N___", "ImgResultBossScore__N__", "ImgResultBossScore___N_", "ImgResultBossScore____N");
 
-        Images(Obj("ObjScoreUp", result, false, typeof(CanvasGroup)), "ImgScoreUpText");
-        Images(Obj("BtnScoreUpMovie", result, false, typeof(Button), typeof(Image)), "ImgScoreUpMovie");
+        Images(Kit.Obj("ObjScoreUp", result, false, typeof(CanvasGroup)), "ImgScoreUpText");
+        Images(Kit.Obj("BtnScoreUpMovie", result, false, typeof(Button), typeof(Image)), "ImgScoreUpMovie");
 
         // Splash clip -> poem; poem clip -> SE, then the footer. Only ResultPoemController receives dispResultPoemAfter.
-        var poem = Obj("ObjResultPoem", result, true, typeof(ResultPoemController), typeof(Animator));
+        var poem = Kit.Obj("ObjResultPoem", result, true, typeof(ResultPoemController), typeof(Animator));
         var poemAnim = poem.GetComponent<Animator>();
         Kit.Set(poem.GetComponent<ResultPoemController>(), "animator", poemAnim);
         poemAnim.OnParam("DispSplash", true, (0.6f, "dispResultPoemSplashAfter"));
         poemAnim.OnParam("DispPoem", true, (0.2f, "playPoemSe"), (1.0f, "dispResultPoemAfter"));
         Images(poem, "ImgResultPoemInner", "ImgResultPoemMask", "ImgResultPoemEffect");
-        Obj("TxtPeomText", Obj("ObjPoemText", poem, false, typeof(CanvasGroup)), true, typeof(TextMeshProUGUI));
+        Kit.Obj("TxtPeomText", Kit.Obj("ObjPoemText", poem, false, typeof(CanvasGroup)), true, typeof(TextMeshProUGUI));
 
-        var footer = Obj("ObjResultFotterButton", result, true, typeof(CanvasGroup));
-        Obj("BtnResultToTitle", footer, false, typeof(Button), typeof(Image), typeof(Animator));
-        Obj("BtnResultShare", footer, false, typeof(Button), typeof(Image));
-        Obj("BtnResultRestart", footer, false, typeof(Button), typeof(Image));
-        Obj("BtnResultToEnding", footer, false, typeof(Button), typeof(Image));
-        Obj("TxtStageOpenAnnounce", Obj("ObjStageUnlockAnnounce", result, false, typeof(Animator)), false, typeof(TextMeshProUGUI));
+        var footer = Kit.Obj("ObjResultFotterButton", result, true, typeof(CanvasGroup));
+        Kit.Obj("BtnResultToTitle", footer, false, typeof(Button), typeof(Image), typeof(Animator));
+        Kit.Obj("BtnResultShare", footer, false, typeof(Button), typeof(Image));
+        Kit.Obj("BtnResultRestart", footer, false, typeof(Button), typeof(Image));
+        Kit.Obj("BtnResultToEnding", footer, false, typeof(Button), typeof(Image));
+        Kit.Obj("TxtStageOpenAnnounce", Kit.Obj("ObjStageUnlockAnnounce", result, false, typeof(Animator)), false, typeof(TextMeshProUGUI));
     }
 }

@@ -23,6 +23,7 @@ namespace DG.Tweening
         internal int loops = 1, completedLoops;
         internal Ease ease;
         internal TweenCallback onComplete;
+        internal UnityEngine.Object target;
         internal bool playing = true, started, complete, killed;
         readonly float born = Time.time;
         readonly Action tick;
@@ -39,6 +40,12 @@ namespace DG.Tweening
         {
             if (!playing || complete || Time.time == born)
             {
+                return;
+            }
+            // As DOTween's safe mode: a shortcut tween whose target was destroyed is killed, without its OnComplete.
+            if ((object)target != null && target == null)
+            {
+                Kill();
                 return;
             }
             try
@@ -271,32 +278,38 @@ namespace DG.Tweening
     {
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition.x, x =>
+            Tweener t = DOTween.To(() => target.localPosition.x, x =>
             {
                 Vector3 p = target.localPosition;
                 p.x = x;
                 target.localPosition = p;
             }, endValue, duration);
+            t.target = target;
+            return t;
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return DOTween.To(() => target.localPosition.y, y =>
+            Tweener t = DOTween.To(() => target.localPosition.y, y =>
             {
                 Vector3 p = target.localPosition;
                 p.y = y;
                 target.localPosition = p;
             }, endValue, duration);
+            t.target = target;
+            return t;
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return new Tweener(duration, () =>
+            Tweener t = new Tweener(duration, () =>
             {
                 Vector3 a = target.localScale;
                 return e => target.localScale = new Vector3(a.x + (endValue.x - a.x) * e,
                     a.y + (endValue.y - a.y) * e, a.z + (endValue.z - a.z) * e);
             });
+            t.target = target;
+            return t;
         }
     }
 
@@ -347,16 +360,25 @@ namespace DG.Tweening
         }
     }
 
+    // As in DOTween, these do nothing on a null tween.
     public static class TweenExtensions
     {
         public static T Pause<T>(this T t) where T : Tween
         {
+            if (t == null)
+            {
+                return t;
+            }
             t.playing = false;
             return t;
         }
 
         public static T Play<T>(this T t) where T : Tween
         {
+            if (t == null)
+            {
+                return t;
+            }
             t.playing = true;
             return t;
         }
@@ -364,7 +386,7 @@ namespace DG.Tweening
         // From the start, delay included, also from inside the tween's own OnComplete; a killed tween stays dead.
         public static void Restart(this Tween t)
         {
-            if (t.killed)
+            if (t == null || t.killed)
             {
                 return;
             }

@@ -47,19 +47,15 @@ public class GameTests
     // Runs frames until cond holds (paging through boss story pages on the way); returns what was printed.
     static string Until(Session s, Func<bool> cond, float seconds = 60)
     {
+        string output = "";
         for (int frame = 0; !cond(); frame++)
         {
             Assert.True(frame < seconds * 45, "timed out");
-            if (Mode() == 2)
-            {
-                s.Do("screenTap");
-            }
-            else
-            {
-                Engine.Frame();
-            }
+            output += s.Do(Mode() == 2 ? "screenTap" : "wait 0.02");
         }
-        return s.Do();
+        Assert.DoesNotContain("Exception", output);
+        Assert.DoesNotContain("no receiver", output);
+        return output;
     }
 
     // Waits for the sweeping gauge to enter the rank's band (read from the stage's current bounds), taps and releases;
@@ -111,16 +107,6 @@ public class GameTests
             output += Hit(s, RANK.VERY_GOOD);
         }
         return output + Until(s, () => Mode() == 1 && Find<BossController>("ObjBoss").currentHp == 800);
-    }
-
-    [Fact]
-    public void Debug0()
-    {
-        using var s = Player();
-        string o = Enter(s, 1);
-        try { o += ClearWave(s); o += Until(s, () => Mode() == 2, 20); } catch (Exception e) { o += e; }
-        o += s.Do("look");
-        File.WriteAllText("/tmp/debug0.txt", o);
     }
 
     [Fact]
@@ -237,7 +223,7 @@ public class GameTests
     [Fact]
     public void J17_ResultScoreBountyWinningPoemButtonsAndUnlockNotice()
     {
-        using var s = Player();
+        using var s = Player(lang: "en");
         Enter(s, 1);
         string output = PlayToResult(s);
         var poem = new MResultPoemAccess().selectData(MResultPoemAccess.SELECT_PATERN.M_RESULT_POEM_SELECT_BY_KEY, Saved().PreviousPoem1)[0];
@@ -250,8 +236,9 @@ public class GameTests
         Assert.Equal(poem.PoemImgNm, Find<Image>("ImgResultPoemMask").sprite.name);
         Assert.Equal(new Color(1f, 0f, 0f), Find<Image>("ImgResultPoemInner").color);
         Assert.True(Shown("BtnResultShare") && Shown("BtnResultRestart") && !Shown("BtnResultToEnding"));
+        Assert.Equal(new MResultPoemLocalizeAccess().selectData(MResultPoemLocalizeAccess.SELECT_PATERN.M_RESULT_POEM_SELECT_BY_KEY, poem.PoemNo, 2)[0].PoemText, Find<TextMeshProUGUI>("TxtPeomText").text);
         s.Do("wait 1");
-        Assert.Equal("ステージのアンロックが<br>可能になりました。", Find<TextMeshProUGUI>("TxtStageOpenAnnounce").text);
+        Assert.Equal("Unlock of the stage became possible", Find<TextMeshProUGUI>("TxtStageOpenAnnounce").text);
     }
 
     [Fact]

@@ -54,7 +54,7 @@ public class MidEndingMovieTests
         Assert.Equal("EndingScene", Engine.CurrentScene);
         Assert.Contains("♪ bgm_ending", output);
         Assert.Equal("最後の敵は倒れた。", Find<TextMeshProUGUI>("TxtEndingText0").text);
-        s.Do("wait 9");
+        s.Do("wait 10");
         Assert.Equal("光は遠くへ消えた。", Find<TextMeshProUGUI>("TxtEndingText0").text);
         output = s.Do("screenTap", "screenTapOff", "wait 12");
         Assert.DoesNotContain("se_breaking", output);
