@@ -101,7 +101,7 @@ namespace Host
                     lines.ForEach(Print);
                     return;
                 case "help":
-                    foreach (var group in Handlers().GroupBy(h => h.go))
+                    foreach (var group in Handlers().Where(h => Kit.Taps.Contains(h.m.Name)).GroupBy(h => h.go))
                     {
                         Print(group.Key.name + ": " + string.Join(", ", group.Select(h => h.m.Name + (h.m.GetParameters().Length == 1 ? " n" : "")).Distinct()));
                     }
@@ -155,8 +155,8 @@ namespace Host
             }
         }
 
-        // The handlers offered now: public void methods taking nothing or one int, declared by the game's
-        // component classes on the active objects of the loaded scene (not ObjGlobalData).
+        // The methods a command may call: public void methods taking nothing or one int, declared by the game's
+        // component classes on the active objects of the loaded scene (not ObjGlobalData); `help` lists the scene's tap handlers among them.
         IEnumerable<(GameObject go, Component c, MethodInfo m)> Handlers()
         {
             var objects = new List<GameObject>();

@@ -11,6 +11,7 @@ static class EndingScene
 
     static void Build()
     {
+        Kit.Taps = new[] { "screenTap", "screenTapOff", "tapShare", "tapResultToTitle" };
         Kit.Set(Kit.Obj("ObjGame", null, true, typeof(EndingSceneManager)).GetComponent<EndingSceneManager>(), "dispBlackGroundTweenTime", 1f);
         Kit.Obj("ObjTapManager", null, true, typeof(EndingTapManager));
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil));

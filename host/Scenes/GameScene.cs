@@ -21,6 +21,8 @@ static class GameScene
 
     static void Build()
     {
+        Kit.Taps = new[] { "screenTap", "screenTapOff", "tapShare", "tapResultToTitle", "tapResultRestart", "tapResultToEnding",
+            "tapScoreUpMovie", "tapContinueYes", "tapContinueNo", "tapPush", "tapOffPush", "tutorialNext", "closeThis" };
         // Created before ObjGame: SpriteChache and the gauge's Start must run before GameSceneController.Start.
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil), typeof(SpriteChache));
         Kit.Obj("ObjTimingGage", null, true, typeof(TimingGageController), typeof(CanvasGroup));

@@ -7,6 +7,9 @@ static class Kit
 {
     static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 
+    // The handlers that the scene's buttons and tap areas call (its UI bindings); `help` lists these.
+    public static string[] Taps = new string[0];
+
     public static GameObject Obj(string name, GameObject parent = null, bool active = true, params Type[] components)
     {
         var go = new GameObject(name);

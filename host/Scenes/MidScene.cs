@@ -11,6 +11,7 @@ static class MidScene
 
     static void Build()
     {
+        Kit.Taps = new[] { "toNextScene" };
         Kit.Obj("ObjMidManager", null, true, typeof(MiddleSceneManager));
         var loading = Kit.Obj("ObjLoading");
         Kit.Obj("ImgLoadingGageBase", loading, true, typeof(Image));

@@ -10,6 +10,7 @@ static class MovieScene
 
     static void Build()
     {
+        Kit.Taps = new[] { "tapScreen" };
         var main = Kit.Obj("ObjMain", null, true, typeof(MovieController)).GetComponent<MovieController>();
 
         var player = Kit.Obj("ObjPlayer", null, true, typeof(PlayerMovieAnimation), typeof(Animator)).GetComponent<Animator>();

@@ -15,6 +15,8 @@ static class TitleScene
 
     static void Build()
     {
+        Kit.Taps = new[] { "tapGameStart", "tapAlbum", "tapReview", "tapJudgement", "tapLanguageSetting", "tapStage", "tapStageUnlock",
+            "tapReturnByStageSelect", "tapReturnByAlbum", "tapOk", "tapYes", "tapNo", "tapCharaButton", "changeAdSettingToggle" };
         var manager = Kit.Obj("ObjTitleManager", null, true, typeof(TitleSceneManager), typeof(ScoreUpManager));
         Kit.Obj("ImgJudgementText", manager, true, typeof(Image), typeof(Animator));
         Kit.Obj("ObjTapManager", null, true, typeof(TitleTapManager));
