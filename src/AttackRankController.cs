@@ -179,7 +179,7 @@ public class AttackRankController : MonoBehaviour {
         if(score <= 0)
         {
             // Zero or negative scores hide the plus sign and all four digits.
-            imgPlusScorePlus.sprite         =   clearSprite;
+            imgPlusScorePlus.gameObject.SetActive(false);
             imgPlusScoreN___.sprite         =   clearSprite;
             imgPlusScore_N__.sprite         =   clearSprite;
             imgPlusScore__N_.sprite         =   clearSprite;
@@ -191,8 +191,8 @@ public class AttackRankController : MonoBehaviour {
             int _numJuu           = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__ , score );
             int _numHyaku         = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_ , score );
             int _numSen           = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N , score );
-            // Leading zeros are drawn as digit sprites; the plus sprite is not set again here
-            // after a zero score cleared it.
+            // Leading zeros are drawn as digit sprites.
+            imgPlusScorePlus.gameObject.SetActive(true);
             imgPlusScoreN___.sprite      =   _spriteChache.getClashNumSprite(_numNichi);
             imgPlusScore_N__.sprite      =   _spriteChache.getClashNumSprite(_numJuu);
             imgPlusScore__N_.sprite      =   _spriteChache.getClashNumSprite(_numHyaku);

@@ -38,6 +38,7 @@ public class DataController : MonoBehaviour {
         // Start count is the stored value plus one, so a stored 0 gives 1 and marks the very first
         // play for analytics.
         localGameData.dGameEntity.GameStartCount = dGameDataList[0].GameStartCount + 1;
+        dGameAccess.updateData(dGameDataList[0].Idx, "GameStartCount", localGameData.dGameEntity.GameStartCount);
         if (localGameData.dGameEntity.GameStartCount == 1)
         {
             SingletonMonoBehaviour<UnityAnalyticsManager>.Instance.sendCustomEvent(UnityAnalyticsManager.EVENT_TYPE.FIRST_GAME_PLAY);

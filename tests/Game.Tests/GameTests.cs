@@ -118,6 +118,7 @@ public class GameTests
         Assert.Contains("♪ se_zako_appear", output);
         Assert.Equal(10, GameObject.Find("ObjZakoBack").transform.childCount);
         Assert.Equal(5, GameObject.Find("ObjZakoFront").transform.childCount);
+        Assert.Equal(1, Saved().GameStartCount);
         Assert.Equal("ClashNum1", Find<Image>("ImgRemainingZakoNum_N_").sprite.name);
         Assert.Equal("ClashNum0", Find<Image>("ImgRemainingZakoNum__N").sprite.name);
         float fill = Find<Image>("ImgTimingGage").fillAmount;
@@ -291,6 +292,7 @@ public class GameTests
         ToLastBoss(s);
         Hit(s, RANK.BOO);
         s.Do("wait 6");
+        Assert.False(Shown("ImgPlusScorePlus"));
         Assert.True(Shown("BtnPush"));
         string output = s.Do("tapPush", "wait 0.5", "tapOffPush");
         Assert.Contains("♪ se_cutin", output);
@@ -301,6 +303,7 @@ public class GameTests
         Hit(s, RANK.VERY_GOOD);
         s.Do("wait 1");
         Assert.Equal(700, Find<BossController>("ObjBoss").currentHp);
+        Assert.True(Shown("ImgPlusScorePlus"));
     }
 
     [Fact]
