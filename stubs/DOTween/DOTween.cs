@@ -38,7 +38,7 @@ namespace DG.Tweening
         // One frame of a top-level tween, from the frame after the one that created it; an exception kills it.
         void Tick()
         {
-            if (!playing || complete || Time.time == born)
+            if (!playing || Time.time == born)
             {
                 return;
             }

@@ -138,14 +138,6 @@ namespace UnityEngine
             }
         }
 
-        internal override void EnabledChanged()
-        {
-            if (!enabled)
-            {
-                queue.Clear();
-            }
-        }
-
         // Sends the events that are due, like SendMessage to every script on the object; events that a
         // handler queues with no delay go out in the same frame.
         internal static void FireDue()

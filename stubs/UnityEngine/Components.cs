@@ -1,5 +1,5 @@
-// Stands in for the engine components and assets the game touches: Canvas, CanvasGroup, Renderer,
-// SpriteRenderer, ParticleSystem, AudioSource, AudioClip, Sprite, Texture and Texture2D (real pixels, PNG).
+// Stands in for the engine components and assets the game touches: Canvas, CanvasGroup,
+// SpriteRenderer, ParticleSystem, AudioSource, AudioClip, Sprite and Texture2D (real pixels, PNG).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -15,13 +15,10 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
     }
 
-    public class Renderer : Component
+    public sealed class SpriteRenderer : Component
     {
         public string sortingLayerName { get; set; }
-    }
 
-    public sealed class SpriteRenderer : Renderer
-    {
         public Color color { get; set; } = Color.white;
 
         public Sprite sprite { get; set; }
@@ -29,17 +26,12 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        public int lifetimeFrames; // set by the host: frames the particles live after creation or activation
+        public int lifetimeFrames; // set by the host: frames the particles live after activation
         int born;
 
         public bool IsAlive()
         {
             return Engine.frame - born < lifetimeFrames;
-        }
-
-        internal override void Created()
-        {
-            born = Engine.frame;
         }
 
         internal override void Activated(bool active)
@@ -61,17 +53,9 @@ namespace UnityEngine
 
         public bool loop { get; set; }
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = clip != null;
             Sound(clip);
-        }
-
-        public void PlayDelayed(float delay)
-        {
-            Play();
         }
 
         public void PlayOneShot(AudioClip clip)
@@ -81,7 +65,6 @@ namespace UnityEngine
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
         static void Sound(AudioClip clip)
@@ -97,17 +80,14 @@ namespace UnityEngine
     {
     }
 
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-
-        public int height { get; protected set; }
-    }
-
     // Pixels are kept bottom row first, as in the engine. The screen is a blank black frame.
-    public sealed class Texture2D : Texture
+    public sealed class Texture2D : Object
     {
-        Color[] pixels;
+        readonly Color[] pixels;
+
+        public int width { get; }
+
+        public int height { get; }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height)
         {

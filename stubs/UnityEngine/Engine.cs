@@ -9,11 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -22,7 +18,7 @@ namespace UnityEngine
         internal double until;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -32,16 +28,15 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public class AsyncOperation : YieldInstruction
+    public sealed class AsyncOperation
     {
         internal string scene;
         internal int steps;
-
-        public bool isDone { get; internal set; }
+        internal bool isDone;
 
         public float progress { get; internal set; }
 
@@ -335,17 +330,6 @@ namespace UnityEngine
             {
                 Refresh(child.gameObject);
             }
-        }
-
-        // A component added to a live object: Awake at once, then its activation.
-        internal static void Activate(Component c, bool active)
-        {
-            if (c is MonoBehaviour mb && !mb.awoken)
-            {
-                mb.awoken = true;
-                Call(mb, "Awake");
-            }
-            c.Activated(active);
         }
 
         internal static void Destroy(Object obj)

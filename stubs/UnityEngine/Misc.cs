@@ -127,7 +127,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable = 0,
-        ReachableViaCarrierDataNetwork = 1,
         ReachableViaLocalAreaNetwork = 2
     }
 
@@ -142,17 +141,11 @@ namespace UnityEngine
         RGB24 = 3
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
     {
     }
 
-    public abstract class PropertyAttribute : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HeaderAttribute : PropertyAttribute
+    public sealed class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
         {
@@ -242,11 +235,6 @@ namespace UnityEngine
             Engine.Print(message?.ToString() ?? "Null");
         }
 
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
         public static void LogError(object message)
         {
             Log(message);
@@ -279,9 +267,8 @@ namespace UnityEngine
             return asset as T;
         }
 
-        public static AsyncOperation UnloadUnusedAssets()
+        public static void UnloadUnusedAssets()
         {
-            return new AsyncOperation { isDone = true, progress = 1f };
         }
     }
 

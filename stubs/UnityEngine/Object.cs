@@ -42,10 +42,10 @@ namespace UnityEngine
             Engine.Destroy(obj);
         }
 
+        // Only called with a root GameObject.
         public static void DontDestroyOnLoad(Object target)
         {
-            var go = target as GameObject ?? ((Component)target).gameObject;
-            go.keep = true;
+            ((GameObject)target).keep = true;
         }
 
         // Finds a component of that runtime type on an object active in the hierarchy.
@@ -70,10 +70,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             var prefab = original as GameObject;
-            if (prefab?.builder == null)
-            {
-                throw new NotSupportedException("Instantiate needs a prefab handle");
-            }
             GameObject made = null;
             Engine.Build(() =>
             {
@@ -94,12 +90,8 @@ namespace UnityEngine
         internal bool destroyRequested;
         bool active = true;
 
-        public GameObject(string name)
+        public GameObject(string name) : this(name, null)
         {
-            this.name = name;
-            transform = new RectTransform();
-            transform.gameObject = this;
-            components.Add(transform);
             Engine.Created(this);
         }
 
@@ -118,18 +110,11 @@ namespace UnityEngine
 
         public bool activeSelf => active;
 
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public T GetComponent<T>()
         {
-            foreach (var c in components)
-            {
-                if (c is T t)
-                {
-                    return t;
-                }
-            }
-            return default;
+            return components.OfType<T>().FirstOrDefault();
         }
 
         public Component GetComponent(Type type)
@@ -152,14 +137,16 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            if (builder == null)
-            {
-                Engine.components.Add(c);
-            }
-            c.Created();
+            Engine.components.Add(c);
+            // On a live object: Awake at once, then its activation.
             if (live)
             {
-                Engine.Activate(c, true);
+                if (c is MonoBehaviour mb)
+                {
+                    mb.awoken = true;
+                    Engine.Call(mb, "Awake");
+                }
+                c.Activated(true);
             }
             return c;
         }
@@ -198,10 +185,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        internal virtual void Created()
-        {
-        }
-
         // The object became active (true) or inactive (false) in the hierarchy.
         internal virtual void Activated(bool active)
         {
@@ -210,17 +193,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool on = true;
-
-        public bool enabled
-        {
-            get { return on; }
-            set { on = value; EnabledChanged(); }
-        }
-
-        internal virtual void EnabledChanged()
-        {
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -254,9 +227,8 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
-        Vector3 euler;
 
-        public Transform parent { get; private set; }
+        internal Transform parent { get; private set; }
 
         public int childCount => children.Count;
 
@@ -279,9 +251,9 @@ namespace UnityEngine
             }
         }
 
+        // Nothing reads a rotation, so none is kept.
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
-            euler = new Vector3(euler.x + xAngle, euler.y + yAngle, euler.z + zAngle);
         }
 
         // Keeps the local values (worldPositionStays false is the only form used).

@@ -5,7 +5,7 @@ namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour
     {
-        public virtual bool IsActive()
+        public bool IsActive()
         {
             return enabled && gameObject.activeInHierarchy;
         }
@@ -18,16 +18,12 @@ namespace UnityEngine.UI
 
     public abstract class Graphic : UIBehaviour
     {
-        public virtual Color color { get; set; } = Color.white;
+        public Color color { get; set; } = Color.white;
 
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         float fill = 1f;
 
@@ -40,21 +36,15 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
-        public virtual string text { get; set; } = "";
+        public string text { get; set; } = "";
     }
 
     public class Selectable : UIBehaviour
     {
-        Image target;
-
-        // The target graphic: the Image on the same object unless one is set.
-        public Image image
-        {
-            get { return target ?? GetComponent<Image>(); }
-            set { target = value; }
-        }
+        // The target graphic: the Image on the same object.
+        public Image image => GetComponent<Image>();
     }
 
     public class Button : Selectable
@@ -69,9 +59,9 @@ namespace UnityEngine.UI
 
 namespace TMPro
 {
-    public abstract class TMP_Text : UnityEngine.UI.MaskableGraphic
+    public abstract class TMP_Text : UnityEngine.UI.Graphic
     {
-        public virtual string text { get; set; } = "";
+        public string text { get; set; } = "";
     }
 
     public class TextMeshProUGUI : TMP_Text
