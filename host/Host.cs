@@ -206,7 +206,7 @@ namespace Host
                 switch (c)
                 {
                     case TextMeshProUGUI t:
-                        info.Append(" \"" + t.text?.Replace("\n", " | ") + "\"");
+                        info.Append(" \"" + t.text?.Replace("\n", " | ").Replace("<br>", " | ") + "\"");
                         Tint(info, t.color);
                         break;
                     case Text t:

@@ -81,7 +81,9 @@ static class GameScene
 
         var alert = Kit.Obj("ObjContinueAlert", null, false, typeof(ContinueAlertController), typeof(Animator));
         alert.GetComponent<Animator>().OnParam("MovieWait", true, (1.0f, "movieWaitProgressFullAfter"));
+        // The question is inside the frame, so it hides with it while the ad's wait gauge shows.
         var frame = Kit.Obj("ImgAlertFrame", alert, true, typeof(Image));
+        Kit.Obj("TxtAnnounce", frame, true, typeof(TextMeshProUGUI));
         Kit.Obj("BtnContinueYes", frame, true, typeof(Button), typeof(Image));
         Kit.Obj("BtnContinueNo", frame, true, typeof(Button), typeof(Image));
         Images(Kit.Obj("ObjMovieWait", alert, false), "ImgMovieWaitGage");
