@@ -278,22 +278,27 @@ namespace DG.Tweening
     {
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            Tweener t = DOTween.To(() => target.localPosition.x, x =>
-            {
-                Vector3 p = target.localPosition;
-                p.x = x;
-                target.localPosition = p;
-            }, endValue, duration);
-            t.target = target;
-            return t;
+            return LocalMove(target, true, endValue, duration);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            Tweener t = DOTween.To(() => target.localPosition.y, y =>
+            return LocalMove(target, false, endValue, duration);
+        }
+
+        static Tweener LocalMove(Transform target, bool x, float endValue, float duration)
+        {
+            Tweener t = DOTween.To(() => x ? target.localPosition.x : target.localPosition.y, v =>
             {
                 Vector3 p = target.localPosition;
-                p.y = y;
+                if (x)
+                {
+                    p.x = v;
+                }
+                else
+                {
+                    p.y = v;
+                }
                 target.localPosition = p;
             }, endValue, duration);
             t.target = target;
