@@ -18,11 +18,6 @@ namespace Host
         static Dictionary<string, GameObject> byName;
         static List<GameObject> build;
 
-        public static void Reset()
-        {
-            filled.Clear();
-        }
-
         // Engine.OnBuilt calls this for each new root; the first call fills all roots of the build at once.
         public static void Fill(GameObject root)
         {
@@ -108,8 +103,12 @@ namespace Host
             {
                 // A project component: the named object's, else the only one of its kind in the build.
                 var named = go == null ? null : go.GetComponent(t);
+                if (named != null)
+                {
+                    return named;
+                }
                 var all = build.SelectMany(o => o.GetComponents<Component>()).Where(t.IsInstanceOfType).ToList();
-                return named != null ? named : all.Count == 1 ? all[0] : null;
+                return all.Count == 1 ? all[0] : null;
             }
             if (go == null)
             {

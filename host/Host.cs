@@ -17,6 +17,10 @@ namespace Host
     public class Session : IDisposable
     {
         static readonly Assembly game = typeof(MonoBehaviourWithInit).Assembly;
+
+        // The folder holding Game.sln, above the running program (or the current folder).
+        public static readonly string Repo = FindRepo(AppContext.BaseDirectory) ?? FindRepo(Directory.GetCurrentDirectory());
+
         readonly StringBuilder printed = new StringBuilder();
         readonly Action<string> echo;
         readonly bool ownsDir;
@@ -32,14 +36,12 @@ namespace Host
             ownsDir = dataDir == null;
             DataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "host-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataDir);
-            string repo = FindRepo(AppContext.BaseDirectory) ?? FindRepo(Directory.GetCurrentDirectory());
             Application.persistentDataPath = DataDir;
-            Application.streamingAssetsPath = Path.Combine(repo, "StreamingAssets");
-            Engine.ResourcesPath = Path.Combine(repo, "Resources");
+            Application.streamingAssetsPath = Path.Combine(Repo, "StreamingAssets");
+            Engine.ResourcesPath = Path.Combine(Repo, "Resources");
             Application.systemLanguage = lang == "en" ? SystemLanguage.English : SystemLanguage.Japanese;
             UnityEngine.Random.InitState(seed);
             Engine.Print = Print;
-            Filler.Reset();
             Engine.OnBuilt = Filler.Fill;
             Scenes.Register();
             Engine.Build(() => globalData = Kit.Obj("ObjGlobalData", null, true, typeof(GlobalData), typeof(AudioManager),

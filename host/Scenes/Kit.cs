@@ -1,12 +1,9 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-// Small helpers for the scene tables: create an object with its components, and find it again by name.
+// Small helpers for the scene tables: create an object with its components, and set a field as the inspector would.
 static class Kit
 {
-    static readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
-
     // The handlers that the scene's buttons and tap areas call (its UI bindings); `help` lists these.
     public static string[] Taps = new string[0];
 
@@ -22,18 +19,7 @@ static class Kit
             go.AddComponent(type);
         }
         go.SetActive(active);
-        made[name] = go;
         return go;
-    }
-
-    public static T Get<T>(string name)
-    {
-        return made[name].GetComponent<T>();
-    }
-
-    public static Animator Anim(string name)
-    {
-        return Get<Animator>(name);
     }
 
     // Sets a field (any visibility) of a component, as the inspector would: scalars, arrays of a given length, references.

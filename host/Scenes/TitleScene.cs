@@ -66,10 +66,10 @@ static class TitleScene
         Kit.Obj("BtnYes", yesNo, true, typeof(Button), typeof(Image));
         Kit.Obj("BtnNo", yesNo, true, typeof(Button), typeof(Image));
 
-        Kit.Obj("ObjLanguageChangeProgress", null, false, typeof(Image), typeof(Animator), typeof(AnimationController));
-        Kit.Anim("ObjLanguageChangeProgress").OnParam("LanguageChangeNow", true, (1f, "languageChangeAfter"));
-        Kit.Obj("ObjInterstitial", null, false, typeof(Image), typeof(Animator), typeof(InterStitialController));
-        Kit.Set(Kit.Get<InterStitialController>("ObjInterstitial"), "animator", Kit.Anim("ObjInterstitial"));
-        Kit.Anim("ObjInterstitial").OnParam("IsDisp", true, (0.1f, "playInterstitialSE"), (1f, "dispInterStitial"));
+        Kit.Obj("ObjLanguageChangeProgress", null, false, typeof(Image), typeof(Animator), typeof(AnimationController)).GetComponent<Animator>()
+            .OnParam("LanguageChangeNow", true, (1f, "languageChangeAfter"));
+        var interstitial = Kit.Obj("ObjInterstitial", null, false, typeof(Image), typeof(Animator), typeof(InterStitialController)).GetComponent<Animator>();
+        Kit.Set(interstitial.GetComponent<InterStitialController>(), "animator", interstitial);
+        interstitial.OnParam("IsDisp", true, (0.1f, "playInterstitialSE"), (1f, "dispInterStitial"));
     }
 }

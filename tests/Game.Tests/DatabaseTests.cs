@@ -8,13 +8,8 @@ public class DatabaseTests : IDisposable
 {
     public DatabaseTests()
     {
-        string root = AppContext.BaseDirectory;
-        while (!File.Exists(Path.Combine(root, "Game.sln")))
-        {
-            root = Path.GetDirectoryName(root);
-        }
         Application.persistentDataPath = Directory.CreateTempSubdirectory("dbtest").FullName;
-        Application.streamingAssetsPath = Path.Combine(root, "StreamingAssets");
+        Application.streamingAssetsPath = Path.Combine(Host.Session.Repo, "StreamingAssets");
     }
 
     public void Dispose()

@@ -8,24 +8,23 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using RANK = LocalGameData.ATTACK_RANK;
+using static Shared;
 
 // The game-scene jobs J11-J25 (JOBS.md), played from the title as a player would, then the rules they rest on.
 public class GameTests
 {
-    static LocalGameData Data => GameObject.Find("ObjGame").GetComponent<LocalGameData>();
-    static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    static LocalGameData Data => Find<LocalGameData>("ObjGame");
     static bool Shown(string name) => GameObject.Find(name) != null;
-    static MBossEntity Boss(int no) => new MBossAccess().selectData(MBossAccess.SELECT_PATERN.M_BOSS_SELECT_BY_KEY, no)[0];
-    static DGameEntity Saved() => new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 1)[0];
 
     // GameSceneController's tap mode: 1 = ATTACK (the gauge sweeps), 2 = BOSS_EVENT_NEXT (a story page is done).
+    static readonly FieldInfo tapMode = typeof(GameSceneController).GetField("_screenTapMode", BindingFlags.NonPublic | BindingFlags.Instance);
     static int Mode()
     {
         var game = GameObject.Find("ObjGame")?.GetComponent<GameSceneController>();
-        return game == null ? -1 : (int)typeof(GameSceneController).GetField("_screenTapMode", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+        return game == null ? -1 : (int)tapMode.GetValue(game);
     }
 
-    // A new player with the tutorial done (unless asked for), stage 3 open when needed.
+    // A new player with the tutorial done (unless asked for).
     static Session Player(bool tutorialDone = true, string lang = "ja")
     {
         var s = new Session(lang: lang, seed: 1);
@@ -36,9 +35,13 @@ public class GameTests
         return s;
     }
 
-    // Title -> stage select -> MidScene (tap when loaded) -> GameScene.
+    // Title -> stage select -> MidScene (tap when loaded) -> GameScene; stage 3 is opened first.
     static string Enter(Session s, int stage)
     {
+        if (stage == 3)
+        {
+            new MStageAccess().updateData(3, "IsOpen", 1);
+        }
         string output = s.Do("tapGameStart", "tapStage " + stage, stage == 3 ? "tapYes" : "", "wait 10", "toNextScene", "wait 0.5");
         Assert.Equal("GameScene", Engine.CurrentScene);
         return output;
@@ -84,29 +87,34 @@ public class GameTests
         return output;
     }
 
-    // Clears the wave, reads the story, beats the boss with VERY GOOD hits and waits for the result's buttons.
-    static string PlayToResult(Session s)
+    // Beats the boss on the field with VERY GOOD hits.
+    static string BeatBoss(Session s)
     {
-        string output = ClearWave(s) + Until(s, () => Mode() == 1);
+        string output = "";
         var boss = Find<BossController>("ObjBoss");
         while (boss.currentHp > 0)
         {
             output += Hit(s, RANK.VERY_GOOD);
         }
-        return output + Until(s, () => Shown("BtnResultToTitle") || Shown("BtnResultToEnding"));
+        return output;
+    }
+
+    // Clears the wave, reads the story and beats the stage's first boss.
+    static string FirstBoss(Session s)
+    {
+        return ClearWave(s) + Until(s, () => Mode() == 1) + BeatBoss(s);
+    }
+
+    // Plays stage 1 from its start to the result's buttons.
+    static string PlayToResult(Session s)
+    {
+        return FirstBoss(s) + Until(s, () => Shown("BtnResultToTitle") || Shown("BtnResultToEnding"));
     }
 
     // Stage 3 from the title up to the fight with boss 8 (after its story).
     static string ToLastBoss(Session s)
     {
-        new MStageAccess().updateData(3, "IsOpen", 1);
-        string output = Enter(s, 3) + ClearWave(s) + Until(s, () => Mode() == 1);
-        var boss = Find<BossController>("ObjBoss");
-        while (boss.currentHp > 0)
-        {
-            output += Hit(s, RANK.VERY_GOOD);
-        }
-        return output + Until(s, () => Mode() == 1 && Find<BossController>("ObjBoss").currentHp == 800);
+        return Enter(s, 3) + FirstBoss(s) + Until(s, () => Mode() == 1 && Find<BossController>("ObjBoss").currentHp == 800);
     }
 
     [Fact]
@@ -138,7 +146,7 @@ public class GameTests
         Until(s, () => Shown("BtnTutorialClose"));
         Assert.Contains("TxtTutorialTitle \"操作方法\"", s.Do("look"));
         s.Do("closeThis");
-        Assert.Equal(1, new MSystemAccess().selectData()[0].TutorialComp);
+        Assert.Equal(1, Sys().TutorialComp);
         Until(s, () => Mode() == 1, 10);
         Assert.Equal(5, GameObject.Find("ObjZakoFront").transform.childCount);
     }
@@ -212,10 +220,7 @@ public class GameTests
         Until(s, () => Mode() == 1);
         Assert.Equal(hp - 105, boss.currentHp);
         Assert.Equal((hp - 105f) / hp, Find<Image>("ImgBossHpGage").fillAmount, 3);
-        while (boss.currentHp > 0)
-        {
-            Hit(s, RANK.VERY_GOOD);
-        }
+        BeatBoss(s);
         Until(s, () => GameObject.Find("ObjBoss" + no) == null);
         Assert.Equal(1, Boss(no).DownCount);
         Assert.Equal(1, Boss(no + 1).IsOpen);
@@ -261,7 +266,6 @@ public class GameTests
     public void J19_ContinueStage3ByMovieOnceElseTitle()
     {
         using var s = Player();
-        new MStageAccess().updateData(3, "IsOpen", 1);
         Enter(s, 3);
         Hit(s, RANK.BOO);
         s.Do("wait 6");
@@ -278,7 +282,6 @@ public class GameTests
         Assert.True(Shown("TxtPleaseTapScreen"));
 
         using var no = Player();
-        new MStageAccess().updateData(3, "IsOpen", 1);
         Enter(no, 3);
         Hit(no, RANK.BOO);
         no.Do("wait 6", "tapContinueNo", "wait 1");
@@ -369,11 +372,7 @@ public class GameTests
         string output = ToLastBoss(s);
         Assert.Contains("♪ bgm_lastbattle", output);
         Assert.Equal(1, Boss(7).DownCount);
-        var boss = Find<BossController>("ObjBoss");
-        while (boss.currentHp > 0)
-        {
-            Hit(s, RANK.VERY_GOOD);
-        }
+        BeatBoss(s);
         Until(s, () => Mode() == 2);
         Assert.Equal("まさか、わたしが…", Find<TextMeshProUGUI>("TxtEvent").text);
         Until(s, () => Shown("BtnResultToEnding"));
@@ -385,9 +384,9 @@ public class GameTests
     }
 
     // In-process game objects for the rules (a session gives the database and GlobalData).
-    static T Part<T>(GameObject go, LocalGameData data) where T : Component
+    static T Part<T>(LocalGameData data) where T : Component
     {
-        var part = go.AddComponent<T>();
+        var part = data.gameObject.AddComponent<T>();
         typeof(T).GetField("localGameData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(part, data);
         return part;
     }
@@ -405,10 +404,9 @@ public class GameTests
     public void RankBoundsOfMainTransaction(int value, RANK rank)
     {
         Engine.Reset();
-        var go = new GameObject("ObjRule");
-        var data = go.AddComponent<LocalGameData>();
+        var data = new GameObject("ObjRule").AddComponent<LocalGameData>();
         data.Range = new LocalGameData.attack_rank_range { Boo = 0, Nice = 400, Good = 600, VeryGood = 800, Perfect = 1000 };
-        Assert.Equal(rank, Part<MainTransaction>(go, data).get(value));
+        Assert.Equal(rank, Part<MainTransaction>(data).get(value));
     }
 
     [Theory]
@@ -418,10 +416,9 @@ public class GameTests
     public void ClashCountsPerStageAndDamagePerRank(int stage, int nice, int good)
     {
         Engine.Reset();
-        var go = new GameObject("ObjRule");
-        var data = go.AddComponent<LocalGameData>();
+        var data = new GameObject("ObjRule").AddComponent<LocalGameData>();
         data.dGameEntity = new DGameEntity { CurrentStageNo = stage };
-        var main = Part<MainTransaction>(go, data);
+        var main = Part<MainTransaction>(data);
         Assert.Equal(new[] { 0, nice, good, 5 }, new[] { RANK.BOO, RANK.NICE, RANK.GOOD, RANK.VERY_GOOD }.Select(main.getZakoClashCount));
         Assert.Equal(new[] { 0, 35, 70, 100 }, new[] { RANK.BOO, RANK.NICE, RANK.GOOD, RANK.VERY_GOOD }.Select(main.getDamage));
     }
@@ -449,9 +446,8 @@ public class GameTests
     public void ResultPoemIsLeastShownForStageAndPlayCountAndNotOneOfTheLastTwo()
     {
         using var s = new Session();
-        var go = new GameObject("ObjRule");
-        var data = go.AddComponent<LocalGameData>();
-        var control = Part<DataController>(go, data);
+        var data = new GameObject("ObjRule").AddComponent<LocalGameData>();
+        var control = Part<DataController>(data);
         for (int play = 0; play < 12; play++)
         {
             var before = Saved();
@@ -472,9 +468,8 @@ public class GameTests
     public void BossLotteryDrawsAnOpenBossOfTheStageNotAmongTheLastTwo()
     {
         using var s = new Session();
-        var go = new GameObject("ObjRule");
-        var data = go.AddComponent<LocalGameData>();
-        var control = Part<DataController>(go, data);
+        var data = new GameObject("ObjRule").AddComponent<LocalGameData>();
+        var control = Part<DataController>(data);
         new DGameAccess().updateData(1, "LastAppearBoss1", 1);
         control.initGameData();
         Assert.Equal(1, data.dGameEntity.AppearBossNo);

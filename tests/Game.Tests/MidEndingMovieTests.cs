@@ -3,14 +3,10 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Shared;
 
 public class MidEndingMovieTests
 {
-    static T Find<T>(string name)
-    {
-        return GameObject.Find(name).GetComponent<T>();
-    }
-
     // Loads the next scene through MidScene without the loading screen, as GameScene's toTitle / toEnding do.
     static void ThroughMidScene(GlobalData.SCENE_TYPE next)
     {
@@ -23,7 +19,7 @@ public class MidEndingMovieTests
     public void J10_LoadingShowsTipCountsPlayAndWaitsForTap()
     {
         using var s = new Session(lang: "ja", seed: 1);
-        int playCount = new MStageAccess().selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, 1)[0].PlayCount;
+        int playCount = Stage(1).PlayCount;
         s.Do("tapGameStart", "tapStage 1", "wait 1.5");
         Assert.Equal("MidScene", Engine.CurrentScene);
         var tip = Object.FindObjectOfType<TipsController>().tipsEntity;
@@ -34,7 +30,7 @@ public class MidEndingMovieTests
         Assert.NotNull(GameObject.Find("TxtPleaseTapScreen"));
         Assert.Equal(1f, Find<UnityEngine.UI.Image>("ImgLoadingGage").fillAmount);
         Assert.Equal(tip.DispCount + 1, new MTipsAccess().selectData(MTipsAccess.SELECT_PATERN.M_TIPS_SELECT_BY_KEY, tip.TipsNo)[0].DispCount);
-        Assert.Equal(playCount + 1, new MStageAccess().selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, 1)[0].PlayCount);
+        Assert.Equal(playCount + 1, Stage(1).PlayCount);
         s.Do("toNextScene", "wait 0.5");
         Assert.Equal("GameScene", Engine.CurrentScene);
 

@@ -1,15 +1,11 @@
 using Host;
 using UnityEngine;
 using Xunit;
+using static Shared;
 
 // The title jobs J1-J9 (JOBS.md), each typed into the host on a fresh data folder.
 public class TitleTests
 {
-    static int Boss(int no) => new MBossAccess().selectData(MBossAccess.SELECT_PATERN.M_BOSS_SELECT_BY_KEY, no)[0].DownCount;
-    static MStageEntity Stage(int no) => new MStageAccess().selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, no)[0];
-    static DGameEntity Game() => new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 1)[0];
-    static MSystemEntity Sys() => new MSystemAccess().selectData()[0];
-
     static void BeatStage1Bosses()
     {
         for (int no = 1; no <= 3; no++)
@@ -24,7 +20,7 @@ public class TitleTests
         using var first = new Session(lang: "en");
         string look = first.Do("look");
         Assert.Equal(2, Sys().Language);
-        Assert.Equal(0, Game().TotalScore);
+        Assert.Equal(0, Saved().TotalScore);
         Assert.Contains("[TitleLogo_us]", look);
         Assert.Contains("〜Story of steel and explosion〜", look);
         Assert.Contains("BtnLanguageJP tint 0.25", look);
@@ -33,7 +29,7 @@ public class TitleTests
 
         using var second = new Session(lang: "ja", dataDir: first.DataDir);
         Assert.Contains("ObjInterstitial", second.Do("look"));
-        Assert.True((bool)GameObject.Find("ImgJudgementText").GetComponent<Animator>().GetParam("IsFlash"));
+        Assert.True((bool)Find<Animator>("ImgJudgementText").GetParam("IsFlash"));
         Assert.Contains("[ad] interstitial shown", second.Do("wait 1.5"));
         Assert.Contains("[TitleLogo_us]", second.Do("look"));
     }
@@ -77,12 +73,12 @@ public class TitleTests
         string failed = s.Do("tapGameStart", "tapStageUnlock 2", "look");
         Assert.Contains("スコアが足りません。", failed);
         Assert.Equal(0, Stage(2).IsOpen);
-        Assert.Equal(2000, Game().TotalScore);
+        Assert.Equal(2000, Saved().TotalScore);
 
         new DGameAccess().updateData(1, "TotalScore", 5000);
         string done = s.Do("tapOk", "tapStageUnlock 2", "wait 3", "look");
         Assert.Equal(1, Stage(2).IsOpen);
-        Assert.Equal(2000, Game().TotalScore);
+        Assert.Equal(2000, Saved().TotalScore);
         Assert.Equal(1, Stage(1).ScoreUpEnable);
         Assert.Contains("♪ se_unlock", done);
         Assert.Contains("ステージを解放しました！", done);
@@ -101,13 +97,13 @@ public class TitleTests
         s.Do("tapNo", "wait 1");
         Assert.Equal("TitleScene", Engine.CurrentScene);
         Assert.Contains("[scene] MidScene", s.Do("tapStage 3", "tapYes", "wait 1"));
-        Assert.Equal(3, Game().CurrentStageNo);
+        Assert.Equal(3, Saved().CurrentStageNo);
         Assert.Equal(0, Stage(3).IsOpen);
         Assert.Equal(GlobalData.SCENE_TYPE.SCENE_GAME, GlobalData.Instance.nextScene);
 
         using var again = new Session(dataDir: s.DataDir);
         Assert.Contains("[scene] MidScene", again.Do("tapGameStart", "tapStage 1", "wait 1"));
-        Assert.Equal(1, Game().CurrentStageNo);
+        Assert.Equal(1, Saved().CurrentStageNo);
     }
 
     [Fact]
@@ -139,7 +135,7 @@ public class TitleTests
         new MBossAccess().updateData(8, "DownCount", 1);
 
         using var s = new Session(dataDir: first.DataDir);
-        var flash = GameObject.Find("ImgJudgementText").GetComponent<Animator>();
+        var flash = Find<Animator>("ImgJudgementText");
         Assert.True((bool)flash.GetParam("IsFlash"));
         Assert.Contains("レビューをお願いします", s.Do("tapJudgement", "look"));
         Assert.Equal(1, Sys().ReviewFlg);
