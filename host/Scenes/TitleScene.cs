@@ -16,7 +16,7 @@ static class TitleScene
     static void Build()
     {
         Kit.Taps = new[] { "tapGameStart", "tapAlbum", "tapReview", "tapJudgement", "tapLanguageSetting", "tapStage", "tapStageUnlock",
-            "tapReturnByStageSelect", "tapReturnByAlbum", "tapOk", "tapYes", "tapNo", "tapCharaButton", "changeAdSettingToggle" };
+            "tapReturnByStageSelect", "tapReturnByAlbum", "tapOk", "tapYes", "tapNo", "tapCharaButton" };
         var manager = Kit.Obj("ObjTitleManager", null, true, typeof(TitleSceneManager), typeof(ScoreUpManager));
         Kit.Obj("ImgJudgementText", manager, true, typeof(Image), typeof(Animator));
         Kit.Obj("ObjTapManager", null, true, typeof(TitleTapManager));
