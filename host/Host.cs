@@ -13,7 +13,7 @@ using TMPro;
 namespace Host
 {
     // One run of the game: sets the engine up, creates ObjGlobalData, loads a scene, then runs commands
-    // (handler calls, wait, look, help, quit) and returns what was printed.
+    // (taps, wait, look, help, quit) and returns what was printed.
     public class Session : IDisposable
     {
         static readonly Assembly game = typeof(MonoBehaviourWithInit).Assembly;
@@ -68,7 +68,7 @@ namespace Host
             echo?.Invoke(line);
         }
 
-        // Runs the commands, one frame after each handler call; returns everything printed since the last Do.
+        // Runs the commands, one frame after each tap; returns everything printed since the last Do.
         public string Do(params string[] commands)
         {
             foreach (var command in commands)
@@ -89,6 +89,7 @@ namespace Host
             {
                 return;
             }
+            Engine.RunStarts();
             switch (w[0])
             {
                 case "quit":
@@ -103,9 +104,9 @@ namespace Host
                     lines.ForEach(Print);
                     return;
                 case "help":
-                    foreach (var group in Handlers().Where(h => Kit.Taps.Contains(h.m.Name)).GroupBy(h => h.go))
+                    foreach (var group in OnScreen().GroupBy(t => t.gameObject))
                     {
-                        Print(group.Key.name + ": " + string.Join(", ", group.Select(h => h.m.Name + (h.m.GetParameters().Length == 1 ? " n" : "")).Distinct()));
+                        Print(group.Key.name + ": " + string.Join(", ", group.Select(t => t.handler + (t.number == null ? "" : " " + t.number))));
                     }
                     Print("wait <seconds>, look, help, quit; Object.handler picks one of several objects");
                     return;
@@ -128,25 +129,21 @@ namespace Host
                 Print("bad number: " + string.Join(" ", w.Skip(1)));
                 return;
             }
-            var found = Handlers().Where(h => h.m.Name == name && (objName == null || h.go.name == objName)).ToList();
-            var call = found.Where(h => h.m.GetParameters().Length == w.Length - 1).ToList();
-            if (found.Count == 0)
+            var call = OnScreen().Where(t => t.handler == name && (objName == null || t.gameObject.name == objName)
+                && (w.Length == 1 ? t.number == null : t.number == n)).ToList();
+            if (call.Count == 0)
             {
-                Print("no handler " + w[0] + " here (type help)");
+                Print("nothing on screen does " + string.Join(" ", w) + " (type help)");
             }
-            else if (call.Count == 0)
+            else if (call.Count > 1)
             {
-                Print(name + (w.Length == 1 ? " needs a number" : " takes no number"));
-            }
-            else if (call.Select(h => h.go).Distinct().Count() > 1)
-            {
-                Print(name + " is on several objects, choose one: " + string.Join(", ", call.Select(h => h.go.name + "." + name).Distinct()));
+                Print(name + " is on several objects, choose one: " + string.Join(", ", call.Select(t => t.gameObject.name + "." + name)));
             }
             else
             {
                 try
                 {
-                    call[0].m.Invoke(call[0].c, BindingFlags.DoNotWrapExceptions, null, w.Length == 2 ? new object[] { n } : null, null);
+                    call[0].target.GetType().GetMethod(name).Invoke(call[0].target, BindingFlags.DoNotWrapExceptions, null, w.Length == 2 ? new object[] { n } : null, null);
                 }
                 catch (Exception e)
                 {
@@ -157,39 +154,42 @@ namespace Host
             }
         }
 
-        // The methods a command may call: public void methods taking nothing or one int, declared by the game's
-        // component classes on the active objects of the loaded scene (not ObjGlobalData); `help` lists the scene's tap handlers among them.
-        IEnumerable<(GameObject go, Component c, MethodInfo m)> Handlers()
+        // The taps a command may make: the bindings of the buttons and tap areas on screen (active, not off-screen,
+        // as `look` shows them), but not of a disabled button, which the engine passes no tap.
+        static List<Tap> OnScreen()
         {
-            var objects = new List<GameObject>();
-            foreach (var root in Engine.Roots.Where(r => r != globalData))
+            var taps = new List<Tap>();
+            foreach (var root in Engine.Roots)
             {
-                Active(root, objects);
+                Visible(root, taps);
             }
-            return from go in objects
-                   from c in go.GetComponents<Component>()
-                   where c.GetType().Assembly == game
-                   from m in c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                   where m.DeclaringType.Assembly == game && m.DeclaringType != typeof(MonoBehaviourWithInit) && m.ReturnType == typeof(void)
-                       && (m.GetParameters().Length == 0 || m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(int))
-                   select (go, c, m);
+            return taps;
         }
 
-        static void Active(GameObject go, List<GameObject> objects)
+        static void Visible(GameObject go, List<Tap> taps)
         {
-            if (go.activeSelf)
+            if (go.activeSelf && !OffScreen(go))
             {
-                objects.Add(go);
+                if (go.GetComponent<Selectable>()?.enabled != false)
+                {
+                    taps.AddRange(go.GetComponents<Tap>());
+                }
                 foreach (Transform child in go.transform)
                 {
-                    Active(child.gameObject, objects);
+                    Visible(child.gameObject, taps);
                 }
             }
         }
 
-        // One line per active object that shows something (a picture, a button, a text, a canvas group) or
-        // carries a game component, indented under its parent, with its text, sprite, fill, alpha and tint;
-        // an object moved off-screen shows as such, without its children.
+        static bool OffScreen(GameObject go)
+        {
+            var p = go.transform.position;
+            return Math.Abs(p.x) > Screen.width / 2 || Math.Abs(p.y) > Screen.height / 2;
+        }
+
+        // One line per active object that shows something (a picture, a button, a text, a canvas group, a set
+        // animator parameter) or carries a game component, indented under its parent, with its text, sprite,
+        // fill, alpha, tint and {animator parameters}; an object moved off-screen shows as such, without its children.
         void Look(GameObject go, string indent, List<string> lines)
         {
             if (!go.activeSelf)
@@ -211,10 +211,6 @@ namespace Host
                         info.Append(" \"" + t.text?.Replace("\n", " | ").Replace("<br>", " | ") + "\"");
                         Tint(info, t.color);
                         break;
-                    case Text t:
-                        info.Append(" \"" + t.text?.Replace("\n", " | ") + "\"");
-                        Tint(info, t.color);
-                        break;
                     case Image image:
                         info.Append(image.sprite != null ? " [" + image.sprite.name + "]" : "");
                         info.Append(image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : "");
@@ -227,10 +223,12 @@ namespace Host
                     case CanvasGroup g:
                         info.Append(g.alpha < 1 ? " alpha " + g.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "");
                         break;
+                    case Animator a when a.SetParams().Count > 0:
+                        info.Append(" {" + string.Join(", ", a.SetParams()) + "}");
+                        break;
                 }
             }
-            var p = go.transform.position;
-            if (Math.Abs(p.x) > Screen.width / 2 || Math.Abs(p.y) > Screen.height / 2)
+            if (OffScreen(go))
             {
                 lines.Add(indent + go.name + info + " (off-screen)");
                 return;
@@ -241,7 +239,7 @@ namespace Host
                 Look(child.gameObject, indent + "  ", lines);
             }
             bool shows = games.Count > 0 || parts.Any(c => c is Image || c is SpriteRenderer || c is Selectable || c is CanvasGroup
-                || (c as TMP_Text)?.text?.Length > 0 || (c as Text)?.text?.Length > 0);
+                || (c as TextMeshProUGUI)?.text?.Length > 0 || (c as Animator)?.SetParams().Count > 0);
             if (shows || lines.Count > at)
             {
                 lines.Insert(at, indent + go.name + info);

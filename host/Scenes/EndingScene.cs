@@ -11,9 +11,8 @@ static class EndingScene
 
     static void Build()
     {
-        Kit.Taps = new[] { "screenTap", "screenTapOff", "tapShare", "tapResultToTitle" };
         Kit.Set(Kit.Obj("ObjGame", null, true, typeof(EndingSceneManager)).GetComponent<EndingSceneManager>(), "dispBlackGroundTweenTime", 1f);
-        Kit.Obj("ObjTapManager", null, true, typeof(EndingTapManager));
+        var taps = Kit.Obj("ObjTapManager", null, true, typeof(EndingTapManager)).GetComponent<EndingTapManager>();
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil));
 
         var bg = Kit.Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
@@ -29,7 +28,10 @@ static class EndingScene
         thankYou.OnParam("DispThankYou", true, (0.3f, "playThankYouSE"), (1.5f, "dispThankYouAfter"));
 
         Kit.Obj("ObjEndingTimingGage", null, true, typeof(EndingTimingGageController), typeof(CanvasGroup));
-        Kit.Obj("ObjFotterButton", null, true, typeof(CanvasGroup));
+        var footer = Kit.Obj("ObjFotterButton", null, true, typeof(CanvasGroup));
+        Kit.Button("BtnShare", footer, true, taps, "tapShare");
+        Kit.Button("BtnResultToTitle", footer, true, taps, "tapResultToTitle");
+        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(UnityEngine.UI.Image)), taps, null, "screenTap", "screenTapOff");
 
         var text = Kit.Obj("ObjEndingText", null, true, typeof(EndingTextController), typeof(CanvasGroup)).GetComponent<EndingTextController>();
         Kit.Set(text, "txtEndingText", new TextMeshProUGUI[6]);

@@ -21,11 +21,11 @@ static class GameScene
 
     static void Build()
     {
-        Kit.Taps = new[] { "screenTap", "screenTapOff", "tapShare", "tapResultToTitle", "tapResultRestart", "tapResultToEnding",
-            "tapScoreUpMovie", "tapContinueYes", "tapContinueNo", "tapPush", "tapOffPush", "tutorialNext", "closeThis" };
         // Created before ObjGame: SpriteChache and the gauge's Start must run before GameSceneController.Start.
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil), typeof(SpriteChache));
         Kit.Obj("ObjTimingGage", null, true, typeof(TimingGageController), typeof(CanvasGroup));
+        var taps = Kit.Obj("ObjTapManager", null, true, typeof(GameTapManager)).GetComponent<GameTapManager>();
+        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(Image)), taps, null, "screenTap", "screenTapOff");
 
         var backGround = Kit.Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
         var cloud = Kit.Obj("ObjCloud1", backGround, true, typeof(CloudController));
@@ -77,29 +77,30 @@ static class GameScene
         Kit.Obj("TxtEvent", Kit.Obj("ImgFukidashi", bossEvent, true, typeof(Image), typeof(Animator)), true, typeof(TextMeshProUGUI));
 
         Images(Kit.Obj("PnlFailed", null, false, typeof(FailedController)), "ImgFailedText", "ImgFailedComma1", "ImgFailedComma2", "ImgFailedComma3", "TxtPleaseTapScreen");
-        BuildResult();
+        BuildResult(taps);
 
         var alert = Kit.Obj("ObjContinueAlert", null, false, typeof(ContinueAlertController), typeof(Animator));
+        var alertCtrl = alert.GetComponent<ContinueAlertController>();
         alert.GetComponent<Animator>().OnParam("MovieWait", true, (1.0f, "movieWaitProgressFullAfter"));
         // The question is inside the frame, so it hides with it while the ad's wait gauge shows.
         var frame = Kit.Obj("ImgAlertFrame", alert, true, typeof(Image));
         Kit.Obj("TxtAnnounce", frame, true, typeof(TextMeshProUGUI));
-        Kit.Obj("BtnContinueYes", frame, true, typeof(Button), typeof(Image));
-        Kit.Obj("BtnContinueNo", frame, true, typeof(Button), typeof(Image));
+        Kit.Button("BtnContinueYes", frame, true, alertCtrl, "tapContinueYes");
+        Kit.Button("BtnContinueNo", frame, true, alertCtrl, "tapContinueNo");
         Images(Kit.Obj("ObjMovieWait", alert, false), "ImgMovieWaitGage");
 
         var cutIn = Kit.Obj("ObjCutIn", null, false, typeof(CutInController));
         var cutInEffect = Kit.Obj("ObjCutInEffect", cutIn, true, typeof(CanvasGroup));
         Kit.Obj("ImgCutInEffect", cutInEffect, true, typeof(Image), typeof(Animator));
         Images(cutInEffect, "ImgCutInPlayer");
-        Kit.Obj("BtnPush", cutIn, true, typeof(Button), typeof(Image));
+        Kit.Tap(Kit.Button("BtnPush", cutIn, true, cutIn.GetComponent<CutInController>(), "tapPush"), cutIn.GetComponent<CutInController>(), null, "tapOffPush");
 
         // The tutorial has its own demo gauge; its fields must not reach the game's ObjTimingGage.
         var tutorial = Kit.Obj("ObjTutorial", null, false, typeof(TutorialController));
         var tutorialCtrl = tutorial.GetComponent<TutorialController>();
         Kit.Obj("ImgTutorialFrame", tutorial, true, typeof(Image), typeof(CanvasGroup));
-        Kit.Obj("BtnTutorialNext", tutorial, true, typeof(Button), typeof(Image));
-        Kit.Obj("BtnTutorialClose", tutorial, true, typeof(Button), typeof(Image));
+        Kit.Button("BtnTutorialNext", tutorial, true, tutorialCtrl, "tutorialNext");
+        Kit.Button("BtnTutorialClose", tutorial, true, tutorialCtrl, "closeThis");
         Images(Kit.Obj("ObjTutorialHand", tutorial, false), "ImgTutorialHandShadow", "ImgTutorialHand", "ImgTutorialTapEffect");
         var demoGage = Kit.Obj("ObjTutorialTimingGage", tutorial, false, typeof(CanvasGroup));
         Kit.Set(tutorialCtrl, "objTimingGage", demoGage);
@@ -108,13 +109,11 @@ static class GameScene
             Kit.Set(tutorialCtrl, "imgTimingGage" + part, Kit.Obj("ImgTutorialTimingGage" + part, demoGage, true, typeof(Image)).GetComponent<Image>());
         }
 
-        Kit.Obj("ObjTapManager", null, true, typeof(GameTapManager));
-
         Kit.Obj("ObjGame", null, true, typeof(LocalGameData), typeof(DataController), typeof(MainTransaction), typeof(GameSceneController));
     }
 
     // Result panel: background -> score, wanted poster -> bounty, score-up, winning poem, footer buttons.
-    static void BuildResult()
+    static void BuildResult(GameTapManager taps)
     {
         var result = Kit.Obj("PnlResult", null, false, typeof(ResultController));
         Kit.Obj("ImgResultBackGround", result, true, typeof(Image), typeof(Animator), typeof(AnimationController)).GetComponent<Animator>()
@@ -128,7 +127,7 @@ static class GameScene
         Images(Kit.Obj("ObjResultBossScore", wanted, false, typeof(CanvasGroup)), "ImgResultBossScoreN____", "ImgResultBossScore_N___", "ImgResultBossScore__N__", "ImgResultBossScore___N_", "ImgResultBossScore____N");
 
         Images(Kit.Obj("ObjScoreUp", result, false, typeof(CanvasGroup)), "ImgScoreUpText");
-        Images(Kit.Obj("BtnScoreUpMovie", result, false, typeof(Button), typeof(Image)), "ImgScoreUpMovie");
+        Images(Kit.Button("BtnScoreUpMovie", result, false, taps, "tapScoreUpMovie"), "ImgScoreUpMovie");
 
         // Splash clip -> poem; poem clip -> SE, then the footer. Only ResultPoemController receives dispResultPoemAfter.
         var poem = Kit.Obj("ObjResultPoem", result, true, typeof(ResultPoemController), typeof(Animator));
@@ -140,10 +139,10 @@ static class GameScene
         Kit.Obj("TxtPeomText", Kit.Obj("ObjPoemText", poem, false, typeof(CanvasGroup)), true, typeof(TextMeshProUGUI));
 
         var footer = Kit.Obj("ObjResultFotterButton", result, true, typeof(CanvasGroup));
-        Kit.Obj("BtnResultToTitle", footer, false, typeof(Button), typeof(Image), typeof(Animator));
-        Kit.Obj("BtnResultShare", footer, false, typeof(Button), typeof(Image));
-        Kit.Obj("BtnResultRestart", footer, false, typeof(Button), typeof(Image));
-        Kit.Obj("BtnResultToEnding", footer, false, typeof(Button), typeof(Image));
+        Kit.Button("BtnResultToTitle", footer, false, taps, "tapResultToTitle").AddComponent<Animator>();
+        Kit.Button("BtnResultShare", footer, false, taps, "tapShare");
+        Kit.Button("BtnResultRestart", footer, false, taps, "tapResultRestart");
+        Kit.Button("BtnResultToEnding", footer, false, taps, "tapResultToEnding");
         Kit.Obj("TxtStageOpenAnnounce", Kit.Obj("ObjStageUnlockAnnounce", result, false, typeof(Animator)), false, typeof(TextMeshProUGUI));
     }
 }

@@ -11,13 +11,13 @@ static class MidScene
 
     static void Build()
     {
-        Kit.Taps = new[] { "toNextScene" };
-        Kit.Obj("ObjMidManager", null, true, typeof(MiddleSceneManager));
+        var manager = Kit.Obj("ObjMidManager", null, true, typeof(MiddleSceneManager)).GetComponent<MiddleSceneManager>();
         var loading = Kit.Obj("ObjLoading");
         Kit.Obj("ImgLoadingGageBase", loading, true, typeof(Image));
         Kit.Obj("ImgLoadingGage", loading, true, typeof(Image));
         Kit.Obj("PnlTips", null, true, typeof(TipsController));
         Kit.Obj("TxtPleaseTapScreen", null, true, typeof(Image));
         Kit.Obj("ObjGround", null, true, typeof(Animator));
+        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(Image)), manager, null, "toNextScene");
     }
 }

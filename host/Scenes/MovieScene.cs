@@ -10,7 +10,6 @@ static class MovieScene
 
     static void Build()
     {
-        Kit.Taps = new[] { "tapScreen" };
         var main = Kit.Obj("ObjMain", null, true, typeof(MovieController)).GetComponent<MovieController>();
 
         var player = Kit.Obj("ObjPlayer", null, true, typeof(PlayerMovieAnimation), typeof(Animator)).GetComponent<Animator>();
@@ -35,6 +34,7 @@ static class MovieScene
         {
             Kit.Set(main, "cloudCtrl" + i, EndingScene.Clouds("ObjCloud" + i, null).GetComponent<CloudController>());
         }
+        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(UnityEngine.UI.Image)), main, null, "tapScreen");
     }
 
     // Explosion prefab: MovieExplosionController of that level over two particle systems.

@@ -16,6 +16,7 @@ namespace UnityEngine
         }
 
         internal static readonly List<Animator> pending = new List<Animator>(); // animators with queued events
+        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
 
         readonly Dictionary<int, object> values = new Dictionary<int, object>();
         readonly List<Rule> rules = new List<Rule>();
@@ -30,6 +31,7 @@ namespace UnityEngine
             {
                 h = (h ^ ch) * 16777619;
             }
+            names[(int)h] = name;
             return (int)h;
         }
 
@@ -91,6 +93,20 @@ namespace UnityEngine
             }
             var rule = rules.Find(r => r.id == id);
             return rule?.value is int ? (object)0 : false;
+        }
+
+        // Host API: the parameters that are set (bool true, nonzero int), as "Name" or "Name n".
+        public List<string> SetParams()
+        {
+            var set = new List<string>();
+            foreach (var p in values)
+            {
+                if (p.Value is true || p.Value is int n && n != 0)
+                {
+                    set.Add(names[p.Key] + (p.Value is int ? " " + p.Value : ""));
+                }
+            }
+            return set;
         }
 
         void Set(int id, object value)

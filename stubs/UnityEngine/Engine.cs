@@ -142,16 +142,7 @@ namespace UnityEngine
                     activating = op;
                 }
             }
-            for (int i = 0; i < startQueue.Count; i++)
-            {
-                var mb = startQueue[i];
-                if (!mb.destroyed && mb.gameObject.live && !mb.started)
-                {
-                    mb.started = true;
-                    Call(mb, "Start");
-                }
-            }
-            startQueue.Clear();
+            RunStarts();
             foreach (var c in components.ToArray())
             {
                 if (c is MonoBehaviour mb && mb.started && mb.enabled && !mb.destroyed && mb.gameObject.live)
@@ -215,6 +206,22 @@ namespace UnityEngine
                     activating = null;
                 }
             }
+        }
+
+        // Start of the components that became active since the last frame, as the next frame begins with;
+        // the host calls it before input, which reaches a new scene only after its Start.
+        public static void RunStarts()
+        {
+            for (int i = 0; i < startQueue.Count; i++)
+            {
+                var mb = startQueue[i];
+                if (!mb.destroyed && mb.gameObject.live && !mb.started)
+                {
+                    mb.started = true;
+                    Call(mb, "Start");
+                }
+            }
+            startQueue.Clear();
         }
 
         public static void Run(float seconds)

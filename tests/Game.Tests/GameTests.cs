@@ -366,6 +366,33 @@ public class GameTests
     }
 
     [Fact]
+    public void HiddenButtonIsRefusedAndHelpListsOnlyTapsOnScreen()
+    {
+        using var s = Player();
+        Enter(s, 1);
+        Until(s, () => Mode() == 1);
+        string help = s.Do("help");
+        Assert.Contains("BtnScreenTap: screenTap, screenTapOff", help);
+        Assert.DoesNotContain("tapResult", help);
+        float time = Time.time;
+        Assert.Contains("nothing on screen does tapResultToEnding", s.Do("tapResultToEnding"));
+        Assert.Equal(time, Time.time);
+        Assert.Equal("GameScene", Engine.CurrentScene);
+    }
+
+    [Fact]
+    public void TapRightAfterASceneLoadReachesTheStartedScene()
+    {
+        using var s = Player();
+        Enter(s, 1);
+        Hit(s, RANK.BOO);
+        string output = s.Do("wait 6", "screenTap", "wait 0.1", "tapGameStart", "look");
+        Assert.Equal("TitleScene", Engine.CurrentScene);
+        Assert.DoesNotContain("Exception", output);
+        Assert.Contains("BtnStage1", output);
+    }
+
+    [Fact]
     public void J25_FinalBattleToTheEnding()
     {
         using var s = Player();

@@ -69,12 +69,9 @@ public class MidEndingMovieTests
         using var s = new Session(lang: "ja", seed: 1, scene: "MovieScene");
         s.Do("tapScreen", "wait 2", "tapScreen", "wait 1.5");
         Assert.Equal(5, GameObject.Find("ObjMovieFireExplosion").transform.childCount);
-        s.Do("wait 3");
-        foreach (Transform zako in GameObject.Find("ObjMovieZako1").transform)
-        {
-            Assert.InRange((int)zako.GetComponent<Animator>().GetParam("MovieClash"), 1, 4);
-        }
-        Assert.Equal(0.6f, Find<SpriteRenderer>("SprtBlack").color.a, 3);
-        Assert.Equal(true, Find<Animator>("ObjExplosion").GetParam("Explosion"));
+        string look = s.Do("wait 3", "look");
+        Assert.Matches(@"(MovieZako\d \{MovieClash [1-4]\}\s+){6}", look);
+        Assert.Contains("SprtBlack alpha 0.60 tint 0", look);
+        Assert.Contains("ObjExplosion {Explosion}", look);
     }
 }

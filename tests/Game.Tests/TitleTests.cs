@@ -93,7 +93,7 @@ public class TitleTests
         s.Do("tapGameStart", "tapStage 2", "wait 1");
         Assert.Equal("TitleScene", Engine.CurrentScene);
         new MStageAccess().updateData(3, "IsOpen", 1);
-        Assert.Contains("挑戦しますか？", s.Do("tapStage 3", "look"));
+        Assert.Contains("挑戦しますか？", s.Do("tapReturnByStageSelect", "tapGameStart", "tapStage 3", "look"));
         s.Do("tapNo", "wait 1");
         Assert.Equal("TitleScene", Engine.CurrentScene);
         Assert.Contains("[scene] MidScene", s.Do("tapStage 3", "tapYes", "wait 1"));
