@@ -98,18 +98,13 @@ namespace Host
             {
                 return new Sprite { name = fieldName };
             }
-            byName.TryGetValue(objName, out var go);
             if (t.Assembly == game)
             {
-                // A project component: the named object's, else the only one of its kind in the build.
-                var named = go == null ? null : go.GetComponent(t);
-                if (named != null)
-                {
-                    return named;
-                }
+                // A project component: the only one of its kind in the build.
                 var all = build.SelectMany(o => o.GetComponents<Component>()).Where(t.IsInstanceOfType).ToList();
                 return all.Count == 1 ? all[0] : null;
             }
+            byName.TryGetValue(objName, out var go);
             if (go == null)
             {
                 go = new GameObject(objName);
@@ -120,10 +115,6 @@ namespace Host
             if (t == typeof(GameObject))
             {
                 return go;
-            }
-            if (t.IsInstanceOfType(go.transform))
-            {
-                return go.transform;
             }
             var component = go.GetComponent(t) ?? go.AddComponent(t);
             if (component is Selectable && go.GetComponent<Image>() == null)

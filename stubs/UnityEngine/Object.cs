@@ -61,11 +61,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
-        }
-
         // Only prefab handles (Engine.Prefab / Resources.Load<GameObject>) can be instantiated.
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -229,8 +224,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         internal Transform parent { get; private set; }
-
-        public int childCount => children.Count;
 
         public Vector3 localPosition { get; set; }
 

@@ -1,5 +1,5 @@
 // Stands in for UnityEngine.UI (Graphic, Image, Text, Selectable, Button, Toggle), UnityEngine.EventSystems
-// (UIBehaviour), TMPro (TMP_Text, TextMeshProUGUI), and the namespaces the game imports but never uses
+// (UIBehaviour), TMPro (TextMeshProUGUI), and the namespaces the game imports but never uses
 // (UnityEngine.Events, UnityEngine.SocialPlatforms(.GameCenter)): only the state the game reads and writes.
 namespace UnityEngine.EventSystems
 {
@@ -59,13 +59,9 @@ namespace UnityEngine.UI
 
 namespace TMPro
 {
-    public abstract class TMP_Text : UnityEngine.UI.Graphic
+    public class TextMeshProUGUI : UnityEngine.UI.Graphic
     {
         public string text { get; set; } = "";
-    }
-
-    public class TextMeshProUGUI : TMP_Text
-    {
     }
 }
 

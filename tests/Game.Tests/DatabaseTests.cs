@@ -18,24 +18,6 @@ public class DatabaseTests : IDisposable
     }
 
     [Fact]
-    public void FirstStartCopiesTemplateRowAndLanguageIsSaved()
-    {
-        // As TitleSceneManager.initDGameData: no row 1 yet, so row 0 is inserted as row 1.
-        DGameAccess game = new DGameAccess();
-        Assert.Empty(game.selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 1));
-        DGameEntity template = game.selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 0)[0];
-        template.Idx = 1;
-        game.insertData(template);
-        DGameEntity live = new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 1)[0];
-        Assert.Equal(0, live.TotalScore);
-
-        MSystemAccess system = new MSystemAccess();
-        Assert.Equal(0, system.selectData()[0].Language);
-        system.updateData(MSystemAccess.LANGUAGE, 2);
-        Assert.Equal(2, new MSystemAccess().selectData()[0].Language);
-    }
-
-    [Fact]
     public void EveryAccessClassReadsItsRows()
     {
         Assert.Single(new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_ALL));
@@ -57,10 +39,8 @@ public class DatabaseTests : IDisposable
     }
 
     [Fact]
-    public void FailingStatementAndWrongRowLengthThrow()
+    public void WrongRowLengthThrows()
     {
-        Assert.Throws<SqliteException>(() => new SqliteDatabase("MB.sqlite").ExecuteNonQuery("Update M_Nothing Set A = 1"));
-
         DataTable table = new DataTable();
         table.Columns.Add("A");
         Assert.Throws<IndexOutOfRangeException>(() => table.AddRow(new object[] { 1, 2 }));

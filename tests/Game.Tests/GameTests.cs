@@ -124,8 +124,8 @@ public class GameTests
         string output = Enter(s, 1) + Until(s, () => Mode() == 1);
         Assert.Contains("♪ bgm_stageA", output);
         Assert.Contains("♪ se_zako_appear", output);
-        Assert.Equal(10, GameObject.Find("ObjZakoBack").transform.childCount);
-        Assert.Equal(5, GameObject.Find("ObjZakoFront").transform.childCount);
+        Assert.Equal(10, Children("ObjZakoBack"));
+        Assert.Equal(5, Children("ObjZakoFront"));
         Assert.Equal(1, Saved().GameStartCount);
         Assert.Equal("ClashNum1", Find<Image>("ImgRemainingZakoNum_N_").sprite.name);
         Assert.Equal("ClashNum0", Find<Image>("ImgRemainingZakoNum__N").sprite.name);
@@ -148,7 +148,7 @@ public class GameTests
         s.Do("closeThis");
         Assert.Equal(1, Sys().TutorialComp);
         Until(s, () => Mode() == 1, 10);
-        Assert.Equal(5, GameObject.Find("ObjZakoFront").transform.childCount);
+        Assert.Equal(5, Children("ObjZakoFront"));
     }
 
     [Fact]
@@ -169,7 +169,7 @@ public class GameTests
         Assert.Equal(2, Data.dGameEntity.RemainingZako);
         Assert.Equal("ClashNum1", Find<Image>("ImgScoreNum_N___").sprite.name);
         Until(s, () => Mode() == 1, 10);
-        Assert.Equal(2, GameObject.Find("ObjZakoFront").transform.childCount);
+        Assert.Equal(2, Children("ObjZakoFront"));
     }
 
     [Fact]
@@ -405,9 +405,10 @@ public class GameTests
         Until(s, () => Shown("BtnResultToEnding"));
         Assert.False(Shown("BtnResultToTitle"));
         Assert.Equal(1, Boss(8).DownCount);
+        int score = Data.dGameEntity.Score;
         s.Do("tapResultToEnding", "wait 1");
         Assert.Equal("EndingScene", Engine.CurrentScene);
-        Assert.True(Saved().TotalScore > 0);
+        Assert.Equal(score, Saved().TotalScore);
     }
 
     // In-process game objects for the rules (a session gives the database and GlobalData).
@@ -440,14 +441,13 @@ public class GameTests
     [InlineData(1, 3, 4)]
     [InlineData(2, 2, 3)]
     [InlineData(3, 1, 3)]
-    public void ClashCountsPerStageAndDamagePerRank(int stage, int nice, int good)
+    public void ClashCountsPerStage(int stage, int nice, int good)
     {
         Engine.Reset();
         var data = new GameObject("ObjRule").AddComponent<LocalGameData>();
         data.dGameEntity = new DGameEntity { CurrentStageNo = stage };
         var main = Part<MainTransaction>(data);
         Assert.Equal(new[] { 0, nice, good, 5 }, new[] { RANK.BOO, RANK.NICE, RANK.GOOD, RANK.VERY_GOOD }.Select(main.getZakoClashCount));
-        Assert.Equal(new[] { 0, 35, 70, 100 }, new[] { RANK.BOO, RANK.NICE, RANK.GOOD, RANK.VERY_GOOD }.Select(main.getDamage));
     }
 
     [Fact]

@@ -22,7 +22,7 @@ public class MidEndingMovieTests
         int playCount = Stage(1).PlayCount;
         s.Do("tapGameStart", "tapStage 1", "wait 1.5");
         Assert.Equal("MidScene", Engine.CurrentScene);
-        var tip = Object.FindObjectOfType<TipsController>().tipsEntity;
+        var tip = Find<TipsController>("PnlTips").tipsEntity;
         Assert.Equal(new MTipsTextAccess().selectData(MTipsTextAccess.SELECT_PATERN.M_TIPS_TEXT_SELECT_BY_KEY, tip.TipsNo, 1)[0].TipsText, Find<TextMeshProUGUI>("TxtTipsText").text);
         Assert.Null(GameObject.Find("TxtPleaseTapScreen"));
         s.Do("toNextScene", "wait 8");
@@ -68,7 +68,7 @@ public class MidEndingMovieTests
     {
         using var s = new Session(lang: "ja", seed: 1, scene: "MovieScene");
         s.Do("tapScreen", "wait 2", "tapScreen", "wait 1.5");
-        Assert.Equal(5, GameObject.Find("ObjMovieFireExplosion").transform.childCount);
+        Assert.Equal(5, Children("ObjMovieFireExplosion"));
         string look = s.Do("wait 3", "look");
         Assert.Matches(@"(MovieZako\d \{MovieClash [1-4]\}\s+){6}", look);
         Assert.Contains("SprtBlack alpha 0.60 tint 0", look);
