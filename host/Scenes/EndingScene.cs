@@ -31,7 +31,7 @@ static class EndingScene
         var footer = Kit.Obj("ObjFotterButton", null, true, typeof(CanvasGroup));
         Kit.Button("BtnShare", footer, true, taps, "tapShare");
         Kit.Button("BtnResultToTitle", footer, true, taps, "tapResultToTitle");
-        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(UnityEngine.UI.Image)), taps, null, "screenTap", "screenTapOff");
+        Kit.ScreenTap(taps, "screenTap", "screenTapOff");
 
         var text = Kit.Obj("ObjEndingText", null, true, typeof(EndingTextController), typeof(CanvasGroup)).GetComponent<EndingTextController>();
         Kit.Set(text, "txtEndingText", new TextMeshProUGUI[6]);

@@ -25,7 +25,7 @@ static class GameScene
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil), typeof(SpriteChache));
         Kit.Obj("ObjTimingGage", null, true, typeof(TimingGageController), typeof(CanvasGroup));
         var taps = Kit.Obj("ObjTapManager", null, true, typeof(GameTapManager)).GetComponent<GameTapManager>();
-        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(Image)), taps, null, "screenTap", "screenTapOff");
+        Kit.ScreenTap(taps, "screenTap", "screenTapOff");
 
         var backGround = Kit.Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
         var cloud = Kit.Obj("ObjCloud1", backGround, true, typeof(CloudController));
@@ -93,7 +93,7 @@ static class GameScene
         var cutInEffect = Kit.Obj("ObjCutInEffect", cutIn, true, typeof(CanvasGroup));
         Kit.Obj("ImgCutInEffect", cutInEffect, true, typeof(Image), typeof(Animator));
         Images(cutInEffect, "ImgCutInPlayer");
-        Kit.Tap(Kit.Button("BtnPush", cutIn, true, cutIn.GetComponent<CutInController>(), "tapPush"), cutIn.GetComponent<CutInController>(), null, "tapOffPush");
+        Kit.Tap(Kit.Obj("BtnPush", cutIn, true, typeof(Button), typeof(Image)), cutIn.GetComponent<CutInController>(), null, "tapPush", "tapOffPush");
 
         // The tutorial has its own demo gauge; its fields must not reach the game's ObjTimingGage.
         var tutorial = Kit.Obj("ObjTutorial", null, false, typeof(TutorialController));

@@ -13,7 +13,6 @@ sealed class Tap : Component
 // Small helpers for the scene tables: create an object with its components, bind it to a handler, and set a field as the inspector would.
 static class Kit
 {
-
     public static GameObject Obj(string name, GameObject parent = null, bool active = true, params Type[] components)
     {
         var go = new GameObject(name);
@@ -46,6 +45,12 @@ static class Kit
     public static GameObject Button(string name, GameObject parent, bool active, Component target, string handler, int? number = null)
     {
         return Tap(Obj(name, parent, active, typeof(UnityEngine.UI.Button), typeof(UnityEngine.UI.Image)), target, number, handler);
+    }
+
+    // The whole-screen tap area, bound to the handlers of target (pointer down, then up).
+    public static GameObject ScreenTap(Component target, params string[] handlers)
+    {
+        return Tap(Obj("BtnScreenTap", null, true, typeof(UnityEngine.UI.Image)), target, null, handlers);
     }
 
     // Sets a field (any visibility) of a component, as the inspector would: scalars, arrays of a given length, references.

@@ -18,6 +18,6 @@ static class MidScene
         Kit.Obj("PnlTips", null, true, typeof(TipsController));
         Kit.Obj("TxtPleaseTapScreen", null, true, typeof(Image));
         Kit.Obj("ObjGround", null, true, typeof(Animator));
-        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(Image)), manager, null, "toNextScene");
+        Kit.ScreenTap(manager, "toNextScene");
     }
 }

@@ -34,7 +34,7 @@ static class MovieScene
         {
             Kit.Set(main, "cloudCtrl" + i, EndingScene.Clouds("ObjCloud" + i, null).GetComponent<CloudController>());
         }
-        Kit.Tap(Kit.Obj("BtnScreenTap", null, true, typeof(UnityEngine.UI.Image)), main, null, "tapScreen");
+        Kit.ScreenTap(main, "tapScreen");
     }
 
     // Explosion prefab: MovieExplosionController of that level over two particle systems.
