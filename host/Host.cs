@@ -141,6 +141,11 @@ namespace Host
             }
             else
             {
+                var toggle = call[0].GetComponent<Toggle>();
+                if (toggle != null)
+                {
+                    toggle.isOn = !toggle.isOn;   // the engine's toggle flips before its handler runs
+                }
                 try
                 {
                     call[0].target.GetType().GetMethod(name).Invoke(call[0].target, BindingFlags.DoNotWrapExceptions, null, w.Length == 2 ? new object[] { n } : null, null);
@@ -189,7 +194,7 @@ namespace Host
 
         // One line per active object that shows something (a picture, a button, a text, a canvas group, a set
         // animator parameter) or carries a game component, indented under its parent, with its text, sprite,
-        // fill, alpha, tint and {animator parameters}; an object moved off-screen shows as such, without its children.
+        // fill, alpha, tint, toggle state (on/off) and {animator parameters}; an object moved off-screen shows as such, without its children.
         void Look(GameObject go, string indent, List<string> lines)
         {
             if (!go.activeSelf)
@@ -222,6 +227,9 @@ namespace Host
                         break;
                     case CanvasGroup g:
                         info.Append(g.alpha < 1 ? " alpha " + g.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "");
+                        break;
+                    case Toggle t:
+                        info.Append(t.isOn ? " on" : " off");
                         break;
                     case Animator a when a.SetParams().Count > 0:
                         info.Append(" {" + string.Join(", ", a.SetParams()) + "}");

@@ -24,6 +24,8 @@ static class TitleScene
         Kit.Obj("ImgJudgementText", Kit.Button("BtnJudgement", null, true, taps, "tapJudgement"), true, typeof(Image), typeof(Animator));
         Kit.Button("BtnLanguageJP", manager, true, taps, "tapLanguageSetting", 1);
         Kit.Button("BtnLanguageUS", manager, true, taps, "tapLanguageSetting", 2);
+        Kit.Tap(Kit.Obj("TglAdSetting", manager, true, typeof(Toggle), typeof(Image)), manager.GetComponent<TitleSceneManager>(), null, "changeAdSettingToggle")
+            .GetComponent<Toggle>().isOn = true;
         Kit.Obj("ObjUtil", null, true, typeof(CommonUtil), typeof(SpriteChache));
         Kit.Obj("CrispBanner", null, true, typeof(CrispBannerController));
         Kit.Set(Kit.Obj("ObjTotalScore", null, true, typeof(TotalScoreController)).GetComponent<TotalScoreController>(), "imgTotalScoreNum", new Image[7]);

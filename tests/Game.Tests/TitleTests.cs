@@ -158,6 +158,16 @@ public class TitleTests
     }
 
     [Fact]
+    public void AdSettingToggleFlipsAndSavesTheChoice()
+    {
+        using var s = new Session();
+        Assert.Contains("TglAdSetting off", s.Do("changeAdSettingToggle", "look"));
+        Assert.Equal(0, PlayerPrefs.GetInt("AdSetting"));
+        Assert.Contains("TglAdSetting on", s.Do("changeAdSettingToggle", "look"));
+        Assert.Equal(1, PlayerPrefs.GetInt("AdSetting"));
+    }
+
+    [Fact]
     public void J9_ScoreUpStageIsMarkedAndPassedOn()
     {
         using var first = new Session();
