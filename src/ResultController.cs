@@ -216,7 +216,7 @@ public class ResultController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Boss numbers 7 and 8 share the same image. Any other number leaves the name empty, so the
+    /// Any number other than 1-8 leaves the name empty, so the
     /// load comes back null and the blank sprite is used instead.
     /// </summary>
     private Sprite getBossBustUpSprite(int bossNo) {
@@ -230,7 +230,7 @@ public class ResultController : MonoBehaviour {
             case 5: bossFileNm = "BustUpBoss05"; break;
             case 6: bossFileNm = "BustUpBoss06"; break;
             case 7: bossFileNm = "BustUpBoss07"; break;
-            case 8: bossFileNm = "BustUpBoss07"; break;
+            case 8: bossFileNm = "BustUpBoss08"; break;
         }
         
         var sprite = Resources.Load <Sprite>(srtPath + bossFileNm);

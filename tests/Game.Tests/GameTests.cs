@@ -405,6 +405,7 @@ public class GameTests
         Until(s, () => Shown("BtnResultToEnding"));
         Assert.False(Shown("BtnResultToTitle"));
         Assert.Equal(1, Boss(8).DownCount);
+        Assert.Equal("BustUpBoss08", Find<Image>("ImgResultBossWantedBustUp").sprite.name);
         int score = Data.dGameEntity.Score;
         s.Do("tapResultToEnding", "wait 1");
         Assert.Equal("EndingScene", Engine.CurrentScene);
