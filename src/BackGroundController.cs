@@ -157,8 +157,8 @@ public class BackGroundController : MonoBehaviour
     /// </summary>
     public void hiddenSkyTween()
     {
-        // The sky is faded out and then destroyed, so after one stage change sprtSky refers to a
-        // destroyed object and setBackGroundSky or a second change would fail.
+        // The sky is faded out and then hidden, so sprtSky stays usable for setBackGroundSky or a
+        // second change.
         DOTween.ToAlpha(
             () => sprtSky.color,
             color => sprtSky.color = color,
@@ -166,7 +166,7 @@ public class BackGroundController : MonoBehaviour
             bgChangeTweenTime
         ).OnComplete(() =>
         {
-            Destroy(sprtSky.gameObject);
+            sprtSky.gameObject.SetActive(false);
         });
     }
 }

@@ -81,8 +81,9 @@ public class BossEventController : MonoBehaviour
 
         this.gameObject.SetActive(true);
 
-        // 素材をクリアに
-        imgBossEventBustUp.sprite = clear;
+        // The event's bust-up is set before it slides in; clear only when no event row matches.
+        List<MBossEventEntity> lstEv = new MBossEventAccess().selectData(MBossEventAccess.SELECT_PATERN.M_BOSS_EVENT_SELECT_BY_KEY, _bossNo, _situation, _currentEventNo);
+        imgBossEventBustUp.sprite = lstEv.Count > 0 ? getEventImg(lstEv[0].EventImgNm) : clear;
 
         // 各テキストとバストアップ設定
         txtEventBossNm.text = _localGameData.bossNm;

@@ -24,6 +24,8 @@ public class CloudController : MonoBehaviour
         // Total path length, assuming _lastXPos is negative and _defaultXPos positive. For
         // example, start 110 and end -110 give a range of 220.
         _moveRange = Mathf.Abs(_lastXPos) + _defaultXPos;
+        // One sequence slot per cloud, kept for stopCloud.
+        sequence = new Sequence[cloud.Length];
 
         // 動き始めのずらし移動分をtweenのseで行う
         for (int idx = 0; idx < cloud.Length; idx++)
@@ -118,8 +120,9 @@ public class CloudController : MonoBehaviour
      * 雲のtweenを一旦止める
      * **/
     public void stopCloud() {
-        // Only entries set by setTweenSequence are non-null. The movement tweens are created
-        // separately and are not in these sequences.
+        // Each sequence holds its cloud's current pass; a cloud waiting at the start edge has its
+        // next pass cancelled.
+        StopAllCoroutines();
         for(int idx = 0; idx < sequence.Length; idx++) {
             sequence[idx].Pause();
         }
@@ -131,9 +134,6 @@ public class CloudController : MonoBehaviour
      * **/
     private IEnumerator setTweenSequence(int cloudIdx, bool isFirst = false) {
         yield return new WaitForSeconds(isFirst ? 0f : 1f);
-        // The array is replaced on every call, so only the entry for the latest cloud survives.
-        // Earlier entries become null.
-        sequence = new Sequence[cloud.Length];
 
         var _firstMoveSpeed = 0f;
 
@@ -149,11 +149,11 @@ public class CloudController : MonoBehaviour
         // For example, moveSpeed 10, remaining 110 and range 220 give 5 seconds.
         _firstMoveSpeed = moveSpeed * (_diffRange / _moveRange);
         // Linear easing keeps the speed constant, so clouds keep their spacing across passes.
-        cloud[cloudIdx].transform.DOLocalMoveX(_lastXPos, isFirst ? _firstMoveSpeed : moveSpeed).SetEase(Ease.Linear)
+        sequence[cloudIdx].Append(cloud[cloudIdx].transform.DOLocalMoveX(_lastXPos, isFirst ? _firstMoveSpeed : moveSpeed).SetEase(Ease.Linear)
         .OnComplete(() => {
             cloud[cloudIdx].transform.localPosition = new Vector3(_defaultXPos, cloud[cloudIdx].transform.localPosition.y, cloud[cloudIdx].transform.localPosition.z);
             // Later passes start after a 1 second pause at the start edge.
             StartCoroutine(setTweenSequence(cloudIdx, false));
-        });
+        }));
     }
 }

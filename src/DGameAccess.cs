@@ -293,6 +293,7 @@ public class DGameAccess  {
 		sql += "ZakoDownTotalCount, ";
 		sql += "AppearBossNo, ";
 		sql += "Score, ";
+		sql += "TotalScore, ";
 		sql += "LastAppearBoss1, ";
 		sql += "LastAppearBoss2, ";
 		sql += "IsScoreUpGame, ";
@@ -311,6 +312,7 @@ public class DGameAccess  {
 		sql += entity.ZakoDownTotalCount + ", ";
 		sql += entity.AppearBossNo + ", ";
 		sql += entity.Score + ", ";
+		sql += entity.TotalScore + ", ";
 		sql += entity.LastAppearBoss1 + ", ";
 		sql += entity.LastAppearBoss2 + ", ";
 		sql += entity.IsScoreUpGame + ", ";

@@ -190,12 +190,11 @@ public class EndingTextController : MonoBehaviour {
                         color => txtEndingText[textSubNo - 1].color = color,
                          1f,  textDispFadeTime ).SetDelay(textDelayTime).OnComplete (() => {
                             // When the just-shown row is _lastText, the next call gets toNext
-                            // false: it fades one more row and then schedules hiding.
-                            if(toNext == true){
+                            // false: it fades one more row and then schedules hiding. After the
+                            // final array row there is no row left, so hiding is scheduled at once.
+                            if(toNext == true && textSubNo < txtEndingText.Length){
                                 // 次のメッセージを表示するかどうか
                                 bool _lastTextFlg = ( textSubNo == _lastText ) ? true : false;
-                                // Recurses row by row, so textSubNo must stay within
-                                // txtEndingText.Length.
                                 dispEndingTextTween(textSubNo + 1, !_lastTextFlg);
                             }else{
                                 // テキスト消去Tween 開始

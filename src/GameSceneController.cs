@@ -304,9 +304,9 @@ public class GameSceneController : MonoBehaviour {
 
 		//加算スコア
 		if (!localGameData.isBossBattle){
-			// The minor-enemy score uses _clashZakoCount, which still holds the previous attack's
-			// count. It is updated later, in startPlayerJump, after this score is fixed.
-			localGameData.plusScore = _scoreCtrl.getZakoPhaseScore(_clashZakoCount,localGameData.attack_rank);
+			// The minor-enemy score takes this attack's clash count; startPlayerJump stores the
+			// same count in _clashZakoCount later.
+			localGameData.plusScore = _scoreCtrl.getZakoPhaseScore(mainTran.getZakoClashCount(localGameData.attack_rank),localGameData.attack_rank);
 		}
 		else{
 			localGameData.plusScore = _scoreCtrl.getBossPhaseScore(localGameData.attack_rank);

@@ -222,11 +222,10 @@ public class RemainingZakoController : MonoBehaviour
     /// <param name="nextCount"></param>
     private void setNextNumImage(int nextCount)
     {
-        // Incoming digits use the clash number sprites while dispRemainingZakoCount uses the score
-        // number sprites, so after one roll the shown set changes.
-        imgRemainingZakoNextNumN__.sprite = _spriteChache.getClashNumSprite(_commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, nextCount));
-        imgRemainingZakoNextNum_N_.sprite = _spriteChache.getClashNumSprite(_commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, nextCount));
-        imgRemainingZakoNextNum__N.sprite = _spriteChache.getClashNumSprite(_commonUtil.getDigitNum(CommonUtil.DIGIT.________N, nextCount));
+        // Incoming digits use the score number sprites, as dispRemainingZakoCount does.
+        imgRemainingZakoNextNumN__.sprite = _spriteChache.getScoreNumSprite(_commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, nextCount));
+        imgRemainingZakoNextNum_N_.sprite = _spriteChache.getScoreNumSprite(_commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, nextCount));
+        imgRemainingZakoNextNum__N.sprite = _spriteChache.getScoreNumSprite(_commonUtil.getDigitNum(CommonUtil.DIGIT.________N, nextCount));
     }
 
     /// <summary>

@@ -51,12 +51,12 @@ public class SpriteChache : MonoBehaviour
     {
         this.spriteScoreNum = new Sprite[10];
 
-        string spriteRoot = "Images/Num/ClashNum/";
+        string spriteRoot = "Images/Num/ScoreNum/";
         string spriteName = string.Empty;
         Sprite sprite = null;
         for (int i = 0; i < 10; i++)
         {
-            spriteName = "ClashNum" + i;
+            spriteName = "ScoreNum" + i;
             sprite = Resources.Load<Sprite>(spriteRoot + spriteName);
 
             if (sprite != null)

@@ -185,8 +185,6 @@ public class TimingGageController : MonoBehaviour {
         float _rank2Val = (_gageMaxVal - rank2Val) / _gageMaxVal;
         float _rank3Val = (_gageMaxVal - rank3Val) / _gageMaxVal;
         if(isTween){
-            // The tween path never touches the rank 3 image, so rank 3 only changes on the
-            // non-tween path.
             rankGageTween(_rank0Val, _rank1Val, _rank2Val, _rank3Val);
         }
         else{
@@ -210,6 +208,9 @@ public class TimingGageController : MonoBehaviour {
         DOTween.To(() => imgTimingGageRank2.fillAmount, (float fillAmount) => {
             imgTimingGageRank2.fillAmount = fillAmount;
         }, rank2FillAmount, _interval);
+        DOTween.To(() => imgTimingGageRank3.fillAmount, (float fillAmount) => {
+            imgTimingGageRank3.fillAmount = fillAmount;
+        }, rank3FillAmount, _interval);
     }
 
     /// <summary>

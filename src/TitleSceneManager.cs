@@ -69,9 +69,10 @@ public class TitleSceneManager : MonoBehaviour {
         // getTotalScoreData returns 0 when no D_Game row with key 1 exists, so the display shows
         // zero rather than failing.
         this._totalScoreCtrl.dispTotalScore(_totalScoreCtrl.getTotalScoreData());   //累計スコアの表示
-        // This overwrites any saved ad choice on every start, so the value written by
-        // changeAdSettingToggle does not survive a restart.
-        PlayerPrefs.SetInt("AdSetting", 1);    //広告表示状態をONに再設定 Debug
+        // The first start saves ads on; later starts keep the choice saved by
+        // changeAdSettingToggle and show it on the toggle.
+        PlayerPrefs.SetInt("AdSetting", PlayerPrefs.GetInt("AdSetting", 1));
+        this.setTglSetting();
 
         //Stage_Aの全ボスを撃破している場合、CrispBannerを表示する
         this.btnCrispBanner.gameObject.SetActive(this.stageA_BossAllDown);

@@ -91,6 +91,7 @@ public class TutorialController : MonoBehaviour {
     public void init(){
         // Fixed demo sweep duration; unlike the game gage, no randomness is added here.
         _speed = 0.6f;
+        _gageStop = false;
 
         imgTutorial.sprite = spriteBackGround1;
 

@@ -299,9 +299,9 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key)
+        public static int GetInt(string key, int defaultValue = 0)
         {
-            return Values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : 0;
+            return Values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : defaultValue;
         }
 
         public static void SetInt(string key, int value)

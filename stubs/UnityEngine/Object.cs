@@ -201,6 +201,11 @@ namespace UnityEngine
             return Engine.StartCoroutine(this, routine);
         }
 
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(co => co.owner == this);
+        }
+
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Engine.Timer { owner = this, method = methodName, due = Engine.now + time, frame = Engine.frame });

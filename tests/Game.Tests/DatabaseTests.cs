@@ -39,6 +39,13 @@ public class DatabaseTests : IDisposable
     }
 
     [Fact]
+    public void InsertedRowKeepsItsTotalScore()
+    {
+        new DGameAccess().insertData(new DGameEntity { Idx = 2, CurrentStageNo = 1, TotalScore = 4500 });
+        Assert.Equal(4500, new DGameAccess().selectData(DGameAccess.SELECT_PATERN.D_GAME_SELECT_BY_KEY, 2)[0].TotalScore);
+    }
+
+    [Fact]
     public void WrongRowLengthThrows()
     {
         DataTable table = new DataTable();

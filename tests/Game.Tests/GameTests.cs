@@ -127,8 +127,8 @@ public class GameTests
         Assert.Equal(10, Children("ObjZakoBack"));
         Assert.Equal(5, Children("ObjZakoFront"));
         Assert.Equal(1, Saved().GameStartCount);
-        Assert.Equal("ClashNum1", Find<Image>("ImgRemainingZakoNum_N_").sprite.name);
-        Assert.Equal("ClashNum0", Find<Image>("ImgRemainingZakoNum__N").sprite.name);
+        Assert.Equal("ScoreNum1", Find<Image>("ImgRemainingZakoNum_N_").sprite.name);
+        Assert.Equal("ScoreNum0", Find<Image>("ImgRemainingZakoNum__N").sprite.name);
         float fill = Find<Image>("ImgTimingGage").fillAmount;
         s.Do("wait 0.1");
         Assert.NotEqual(fill, Find<Image>("ImgTimingGage").fillAmount);
@@ -167,7 +167,7 @@ public class GameTests
         Assert.Equal(RANK.NICE, Data.attack_rank);
         Assert.Equal(1100, Data.dGameEntity.Score);
         Assert.Equal(2, Data.dGameEntity.RemainingZako);
-        Assert.Equal("ClashNum1", Find<Image>("ImgScoreNum_N___").sprite.name);
+        Assert.Equal("ScoreNum1", Find<Image>("ImgScoreNum_N___").sprite.name);
         Until(s, () => Mode() == 1, 10);
         Assert.Equal(2, Children("ObjZakoFront"));
     }
@@ -177,13 +177,14 @@ public class GameTests
     {
         using var s = Player();
         Enter(s, 1);
-        string output = ClearWave(s) + Until(s, () => Mode() == 2);
+        string output = ClearWave(s) + Until(s, () => Shown("ImgBossEventBustUp"));
         int boss = Data.dGameEntity.AppearBossNo;
+        Assert.Equal("BustUpBoss0" + boss, Find<Image>("ImgBossEventBustUp").sprite.name);
+        output += Until(s, () => Mode() == 2);
         Assert.Contains("♪ se_caution", output);
         Assert.Contains("♪ bgm_boss", output);
         Assert.NotNull(GameObject.Find("ObjBoss" + boss));
         Assert.Equal(Data.bossNm, Find<TextMeshProUGUI>("TxtEventBossNm").text);
-        Assert.Equal("BustUpBoss0" + boss, Find<Image>("ImgBossEventBustUp").sprite.name);
         Assert.Null(GameObject.Find("ObjRemainingZako"));
     }
 

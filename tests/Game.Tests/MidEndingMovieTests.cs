@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using TMPro;
 using UnityEngine;
@@ -61,6 +62,13 @@ public class MidEndingMovieTests
         Assert.Equal(1f, Find<CanvasGroup>("ObjFotterButton").alpha);
         s.Do("tapResultToTitle", "wait 0.5");
         Assert.Equal("TitleScene", Engine.CurrentScene);
+
+        // A JP page that fills every row: page 1's lines again as rows 4-6.
+        using var full = new Session(lang: "ja", seed: 1);
+        new SqliteDatabase("MB.sqlite").ExecuteNonQuery("INSERT INTO M_EndingText SELECT Location, TextNo, TextSubNo + 3, EndingText FROM M_EndingText WHERE Location = 1 AND TextNo = 1");
+        ThroughMidScene(GlobalData.SCENE_TYPE.SCENE_ENDING);
+        Assert.DoesNotContain("Exception", full.Do("wait 13"));
+        Assert.Equal("光は遠くへ消えた。", Find<TextMeshProUGUI>("TxtEndingText0").text);
     }
 
     [Fact]
@@ -73,5 +81,9 @@ public class MidEndingMovieTests
         Assert.Matches(@"(MovieZako\d \{MovieClash [1-4]\}\s+){6}", look);
         Assert.Contains("SprtBlack alpha 0.60 tint 0", look);
         Assert.Contains("ObjExplosion {Explosion}", look);
+        var clouds = Enumerable.Range(1, 3).SelectMany(i => Enumerable.Range(0, 3).Select(c => GameObject.Find("ObjCloud" + i + "Cloud" + c).transform)).ToList();
+        var stopped = clouds.Select(c => c.localPosition.x).ToList();
+        s.Do("wait 2");
+        Assert.Equal(stopped, clouds.Select(c => c.localPosition.x));
     }
 }

@@ -82,7 +82,7 @@ public class TitleTests
         Assert.Equal(1, Stage(1).ScoreUpEnable);
         Assert.Contains("♪ se_unlock", done);
         Assert.Contains("ステージを解放しました！", done);
-        Assert.Contains("ImgTotalScoreNum3 [ClashNum2]", done);
+        Assert.Contains("ImgTotalScoreNum3 [ScoreNum2]", done);
         Assert.DoesNotContain("ObjLock2", done);
     }
 
@@ -163,7 +163,10 @@ public class TitleTests
         using var s = new Session();
         Assert.Contains("TglAdSetting off", s.Do("changeAdSettingToggle", "look"));
         Assert.Equal(0, PlayerPrefs.GetInt("AdSetting"));
-        Assert.Contains("TglAdSetting on", s.Do("changeAdSettingToggle", "look"));
+        using var again = new Session(dataDir: s.DataDir);
+        Assert.Contains("TglAdSetting off", again.Do("look"));
+        Assert.Equal(0, PlayerPrefs.GetInt("AdSetting"));
+        Assert.Contains("TglAdSetting on", again.Do("changeAdSettingToggle", "look"));
         Assert.Equal(1, PlayerPrefs.GetInt("AdSetting"));
     }
 
