@@ -116,7 +116,7 @@ public class AttackRankController : MonoBehaviour {
         // 表示
         this.gameObject.SetActive(true);
         // ＋の後のスコア 表示を変更する
-        setPlusScoreNum(score);
+        setPlusScoreNum(dispScore ? score : 0);
 
         // スプライト変更
         setSprite(attackRank);

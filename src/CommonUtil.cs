@@ -139,8 +139,9 @@ public class CommonUtil : MonoBehaviour
 
         //大元のスクリーンショットは消す
         byte[] bytes = clipTex.EncodeToPNG();
-        // The full-size capture is no longer needed once its pixels have been copied into clipTex.
+        // Neither texture is needed once the trimmed PNG bytes are taken.
         Object.Destroy(texture);
+        Object.Destroy(clipTex);
         // Every share writes to the same fixed file, so each new screenshot replaces the previous
         // one.
         if (System.IO.File.Exists(texture_url))

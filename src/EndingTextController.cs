@@ -162,7 +162,7 @@ public class EndingTextController : MonoBehaviour {
         }
 
         // 文言間の空き
-        float _txtSpace         = (float)( ( (float)_defaultTextTopYPos + ( (float)_txtHeight / 2 ) - (float)_defaultTextBottomYPos - ( (float)_txtHeight / 2 ) - ( (float)_txtHeight * txtEndingText.Length ) ) / (float)( txtEndingText.Length - 1 ) );
+        float _txtSpace         = (float)( ( (float)_defaultTextTopYPos + ( (float)_txtHeight / 2 ) - (float)_defaultTextBottomYPos + ( (float)_txtHeight / 2 ) - ( (float)_txtHeight * txtEndingText.Length ) ) / (float)( txtEndingText.Length - 1 ) );
         // 1文言目表示位置
         float _txtDispStartXPos = (float)_defaultTextTopYPos - ( ( txtEndingText.Length - _lastText ) * ( ( (float)_txtHeight + _txtSpace ) / 2 ) );
 

@@ -370,9 +370,8 @@ public class StageSelectController : MonoBehaviour {
 		btnUnlockStageC.enabled = true;
 
 		btnUnlockStageB.image.color = new Color (btnUnlockStageB.image.color.r, btnUnlockStageB.image.color.g, btnUnlockStageB.image.color.b, 1f);
-		// Stage C's color is built from stage B's RGB, so both unlock buttons end up with stage
-		// B's tint; only the alpha is meant to change here.
-		btnUnlockStageC.image.color = new Color (btnUnlockStageB.image.color.r, btnUnlockStageB.image.color.g, btnUnlockStageB.image.color.b, 1f);
+		// Only the alpha changes; each unlock button keeps its own tint.
+		btnUnlockStageC.image.color = new Color (btnUnlockStageC.image.color.r, btnUnlockStageC.image.color.g, btnUnlockStageC.image.color.b, 1f);
 
 		btnClose.enabled = true;
 	}
@@ -388,7 +387,7 @@ public class StageSelectController : MonoBehaviour {
 
 		// Alpha 0.25 marks the unlock buttons as disabled; buttonAllEnable restores it to 1.
 		btnUnlockStageB.image.color = new Color (btnUnlockStageB.image.color.r, btnUnlockStageB.image.color.g, btnUnlockStageB.image.color.b, 0.25f);
-		btnUnlockStageC.image.color = new Color (btnUnlockStageB.image.color.r, btnUnlockStageB.image.color.g, btnUnlockStageB.image.color.b, 0.25f);
+		btnUnlockStageC.image.color = new Color (btnUnlockStageC.image.color.r, btnUnlockStageC.image.color.g, btnUnlockStageC.image.color.b, 0.25f);
 
 		btnClose.enabled = false;
 	}

@@ -617,7 +617,7 @@ public class TitleSceneManager : MonoBehaviour {
             // A "<br>" tag is added as a whole so a partial tag is never shown.
             if (strAdd == "<" && dispText.Substring(currentDispText.Length, 4) == "<br>")
             {
-                strAdd = dispText.Substring(currentDispText.Length, 5);
+                strAdd = dispText.Substring(currentDispText.Length, 4);
             }
             string renewText = currentDispText + strAdd;
 

@@ -274,7 +274,7 @@ public class TutorialController : MonoBehaviour {
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se_explosion");
         // Bounces 3 units up and down every 0.1 s forever; the tween is not stored, so it is never
         // killed here.
-        _chudonSeq.Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y + _moveVal1, _moveVal2)).SetEase(Ease.Linear).Join(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y - _moveVal1, _moveVal2)).SetEase(Ease.Linear).SetLoops(-1);
+        _chudonSeq.Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y + _moveVal1, _moveVal2)).SetEase(Ease.Linear).Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y - _moveVal1, _moveVal2)).SetEase(Ease.Linear).SetLoops(-1);
     }
 
     /// <summary>
