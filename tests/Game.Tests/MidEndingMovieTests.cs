@@ -81,7 +81,7 @@ public class MidEndingMovieTests
         Assert.Matches(@"(MovieZako\d \{MovieClash [1-4]\}\s+){6}", look);
         Assert.Contains("SprtBlack alpha 0.60 tint 0", look);
         Assert.Contains("ObjExplosion {Explosion}", look);
-        var clouds = Enumerable.Range(1, 3).SelectMany(i => Enumerable.Range(0, 3).Select(c => GameObject.Find("ObjCloud" + i + "Cloud" + c).transform)).ToList();
+        var clouds = Enumerable.Range(1, 3).SelectMany(i => GameObject.Find("ObjCloud" + i).transform.Cast<Transform>()).ToList();
         var stopped = clouds.Select(c => c.localPosition.x).ToList();
         s.Do("wait 2");
         Assert.Equal(stopped, clouds.Select(c => c.localPosition.x));
