@@ -171,9 +171,9 @@ public class BossEventController : MonoBehaviour
             _textDispSpeed = lstEv[0].TextDispSpeed;
 
             // 画像
-            imgBossEventBustUp.sprite = (Sprite)getEventImg(lstEv[0].EventImgNm);
+            imgBossEventBustUp.sprite = getEventImg(lstEv[0].EventImgNm);
             // 吹き出し
-            imgFukidashi.sprite = (Sprite)getFukidashi(lstEv[0].FukidashiType);
+            imgFukidashi.sprite = getFukidashi(lstEv[0].FukidashiType);
 
             // 吹き出しのタイプから文言色を決定
             setEventTextColor(lstEv[0].FukidashiType);

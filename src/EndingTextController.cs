@@ -162,15 +162,15 @@ public class EndingTextController : MonoBehaviour {
         }
 
         // 文言間の空き
-        float _txtSpace         = (float)( ( (float)_defaultTextTopYPos + ( (float)_txtHeight / 2 ) - (float)_defaultTextBottomYPos + ( (float)_txtHeight / 2 ) - ( (float)_txtHeight * txtEndingText.Length ) ) / (float)( txtEndingText.Length - 1 ) );
+        float _txtSpace         = ( _defaultTextTopYPos + ( _txtHeight / 2 ) - _defaultTextBottomYPos + ( _txtHeight / 2 ) - ( _txtHeight * txtEndingText.Length ) ) / (float)( txtEndingText.Length - 1 );
         // 1文言目表示位置
-        float _txtDispStartXPos = (float)_defaultTextTopYPos - ( ( txtEndingText.Length - _lastText ) * ( ( (float)_txtHeight + _txtSpace ) / 2 ) );
+        float _txtDispStartXPos = _defaultTextTopYPos - ( ( txtEndingText.Length - _lastText ) * ( ( _txtHeight + _txtSpace ) / 2 ) );
 
         // Every row is repositioned, including empty ones, at a fixed pitch of height plus gap.
         for(int i = 0; i < txtEndingText.Length; i++){
             // テキスト表示位置変更
             txtEndingText[i].transform.localPosition    = new Vector2( txtEndingText[i].transform.localPosition.x,
-                    _txtDispStartXPos - ( ( (float)_txtHeight + _txtSpace ) * i )
+                    _txtDispStartXPos - ( ( _txtHeight + _txtSpace ) * i )
             );
         }
     }

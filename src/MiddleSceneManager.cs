@@ -199,9 +199,9 @@ public class MiddleSceneManager : MonoBehaviour
                         // Assumes the current stage row exists; an empty result throws here.
                         mStageAccess.updateData(dGameEntity[0].CurrentStageNo, "PlayCount", mStageEntity[0].PlayCount + 1);
 
-                        // The announce check runs only when scoreUp is 0 and the current stage is
+                        // The announce check runs only when scoreUp is NONE and the current stage is
                         // not 3; otherwise the flag is cleared.
-                        if((int)SingletonMonoBehaviour<GlobalData>.Instance.scoreUp == 0 && dGameEntity[0].CurrentStageNo != 3){
+                        if(SingletonMonoBehaviour<GlobalData>.Instance.scoreUp == GlobalData.SCORE_UP_TYPE.NONE && dGameEntity[0].CurrentStageNo != 3){
                             SingletonMonoBehaviour<GlobalData>.Instance.isScoreUpMovieAnnounce = checkScoreUpMovieAnnounceGame();
                         }else{
                             SingletonMonoBehaviour<GlobalData>.Instance.isScoreUpMovieAnnounce = false;

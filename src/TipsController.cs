@@ -29,7 +29,7 @@ public class TipsController : MonoBehaviour {
     /// Sorts by TipsLevel descending, so the highest-level tip is first.
     /// </summary>
     Comparison<MTipsEntity> hn = delegate(MTipsEntity a, MTipsEntity b) {
-        return (int)b.TipsLevel - (int)a.TipsLevel;
+        return b.TipsLevel - a.TipsLevel;
     };
 
     public void setTipsData() {
