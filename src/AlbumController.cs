@@ -218,21 +218,21 @@ public class AlbumController : MonoBehaviour
     private Sprite getScrollButtonSprite(int idx, bool isOpen)
     {
 
-        Sprite wantedImgData = null;
+        Sprite buttonSprite = null;
 
         if (isOpen)
         {
             // idx is key - 1, so spriteBike must hold at least as many entries as the highest open
             // album key.
-            wantedImgData = spriteBike[idx];
+            buttonSprite = spriteBike[idx];
         }
         else
         {
             // Element 2 of spriteBike serves as the locked placeholder for every unopened rider.
-            wantedImgData = spriteBike[2];
+            buttonSprite = spriteBike[2];
         }
 
-        return wantedImgData;
+        return buttonSprite;
     }
 
     /// <summary>

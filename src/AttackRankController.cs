@@ -186,17 +186,17 @@ public class AttackRankController : MonoBehaviour {
             imgPlusScore___N.sprite         =   clearSprite;
         }else{
             // スプライトにセット
-            int _numNichi         = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___ , score );
+            int _numSen           = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___ , score );
             // Only four digits are shown, so scores above 9999 lose their higher digits on screen.
-            int _numJuu           = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__ , score );
-            int _numHyaku         = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_ , score );
-            int _numSen           = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N , score );
+            int _numHyaku         = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__ , score );
+            int _numJuu           = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_ , score );
+            int _numIchi          = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N , score );
             // Leading zeros are drawn as digit sprites.
             imgPlusScorePlus.gameObject.SetActive(true);
-            imgPlusScoreN___.sprite      =   _spriteChache.getClashNumSprite(_numNichi);
-            imgPlusScore_N__.sprite      =   _spriteChache.getClashNumSprite(_numJuu);
-            imgPlusScore__N_.sprite      =   _spriteChache.getClashNumSprite(_numHyaku);
-            imgPlusScore___N.sprite      =   _spriteChache.getClashNumSprite(_numSen);
+            imgPlusScoreN___.sprite      =   _spriteChache.getClashNumSprite(_numSen);
+            imgPlusScore_N__.sprite      =   _spriteChache.getClashNumSprite(_numHyaku);
+            imgPlusScore__N_.sprite      =   _spriteChache.getClashNumSprite(_numJuu);
+            imgPlusScore___N.sprite      =   _spriteChache.getClashNumSprite(_numIchi);
         }
     }
     

@@ -126,8 +126,7 @@ public class CutInController : MonoBehaviour
     private void effectScroll() {
         pnlFailed.SetActive(false);
         imgCutInEffect.gameObject.SetActive(true);
-        Animator eachAnim = imgCutInEffect.GetComponent<Animator>();
-        eachAnim.SetBool(anim_Scroll, true);
+        imgCutInEffect.GetComponent<Animator>().SetBool(anim_Scroll, true);
     }
 
     /*

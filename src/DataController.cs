@@ -346,11 +346,10 @@ public class DataController : MonoBehaviour {
     public void updateAttackRange(LocalGameData.ATTACK_RANK attackRank)
     {
 
-        // Larger divisors mean smaller steps; NICE uses the first divisor and GOOD the second, so
-        // a NICE hit narrows faster.
+        // Larger divisors mean smaller steps, so a NICE hit narrows faster.
         int adjust = 0;
-        int isBossDivideNum = 5;
-        int isNotBossDivideNum = 5;
+        int niceDivideNum = 5;
+        int goodDivideNum = 5;
 
         // ステージの情報に応じて、割る数を変える
         switch (localGameData.dGameEntity.CurrentStageNo)
@@ -358,37 +357,37 @@ public class DataController : MonoBehaviour {
             case 1:
                 if (!localGameData.isBossBattle)
                 {
-                    isBossDivideNum = 6;
-                    isNotBossDivideNum = 8;
+                    niceDivideNum = 6;
+                    goodDivideNum = 8;
                 }
                 else
                 {
-                    isBossDivideNum = 5;
-                    isNotBossDivideNum = 7;
+                    niceDivideNum = 5;
+                    goodDivideNum = 7;
                 }
                 break;
             case 2:
                 if (!localGameData.isBossBattle)
                 {
-                    isBossDivideNum = 5;
-                    isNotBossDivideNum = 7;
+                    niceDivideNum = 5;
+                    goodDivideNum = 7;
                 }
                 else
                 {
-                    isBossDivideNum = 4;
-                    isNotBossDivideNum = 6;
+                    niceDivideNum = 4;
+                    goodDivideNum = 6;
                 }
                 break;
             case 3:
                 if (!localGameData.isBossBattle)
                 {
-                    isBossDivideNum = 5;
-                    isNotBossDivideNum = 6;
+                    niceDivideNum = 5;
+                    goodDivideNum = 6;
                 }
                 else
                 {
-                    isBossDivideNum = 4;
-                    isNotBossDivideNum = 5;
+                    niceDivideNum = 4;
+                    goodDivideNum = 5;
                 }
                 break;
             default:
@@ -405,7 +404,7 @@ public class DataController : MonoBehaviour {
                 {
                     // Step is a fixed share of the full travel, not of what remains. Example:
                     // MinRange.Good 750, GageGoodVal 600, divisor 5 gives 30 per hit.
-                    adjust = (localGameData.MinRange.Good - localGameData.mStageEntity.GageGoodVal) / isBossDivideNum;
+                    adjust = (localGameData.MinRange.Good - localGameData.mStageEntity.GageGoodVal) / niceDivideNum;
                     localGameData.Range.Good += adjust;
                     if (localGameData.Range.Good > localGameData.MinRange.Good)
                     {
@@ -415,7 +414,7 @@ public class DataController : MonoBehaviour {
 
                 if (localGameData.Range.Nice < localGameData.MinRange.Nice)
                 {
-                    adjust = (localGameData.MinRange.Nice - localGameData.mStageEntity.GageNiceVal) / isBossDivideNum;
+                    adjust = (localGameData.MinRange.Nice - localGameData.mStageEntity.GageNiceVal) / niceDivideNum;
                     localGameData.Range.Nice += adjust;
                     // 上同様。逆に狭すぎる場合は広げる（GOODとNICEが近すぎると操作難易度がバカ上がりするので
                     if (localGameData.Range.Good - 20 < localGameData.Range.Nice)
@@ -431,7 +430,7 @@ public class DataController : MonoBehaviour {
             case LocalGameData.ATTACK_RANK.GOOD:
                 if (localGameData.Range.Good < localGameData.MinRange.Good)
                 {
-                    adjust = (localGameData.MinRange.Good - localGameData.mStageEntity.GageGoodVal) / isNotBossDivideNum;
+                    adjust = (localGameData.MinRange.Good - localGameData.mStageEntity.GageGoodVal) / goodDivideNum;
                     localGameData.Range.Good += adjust;
                     // 最低範囲を超えた場合は最低範囲にする
                     if (localGameData.Range.Good > localGameData.MinRange.Good)
@@ -442,7 +441,7 @@ public class DataController : MonoBehaviour {
 
                 if (localGameData.Range.Nice < localGameData.MinRange.Nice)
                 {
-                    adjust = (localGameData.MinRange.Nice - localGameData.mStageEntity.GageNiceVal) / isNotBossDivideNum;
+                    adjust = (localGameData.MinRange.Nice - localGameData.mStageEntity.GageNiceVal) / goodDivideNum;
                     localGameData.Range.Nice += adjust;
                     if (localGameData.Range.Good - 20 < localGameData.Range.Nice)
                     {
@@ -590,8 +589,8 @@ public class DataController : MonoBehaviour {
     {
         string bossNm = string.Empty;
 
-        MAlbumLocalizeAccess mAlbumAccess = new MAlbumLocalizeAccess();
-        List<MAlbumLocalizeEntity> mAlbumLocalizeList = mAlbumAccess.selectData(MAlbumLocalizeAccess.SELECT_PATERN.M_ALBUM_LOCALIZE_SELECT_BY_KEY, (int) SingletonMonoBehaviour<GlobalData>.Instance.localize, 3, bossNo);
+        MAlbumLocalizeAccess mAlbumLocalizeAccess = new MAlbumLocalizeAccess();
+        List<MAlbumLocalizeEntity> mAlbumLocalizeList = mAlbumLocalizeAccess.selectData(MAlbumLocalizeAccess.SELECT_PATERN.M_ALBUM_LOCALIZE_SELECT_BY_KEY, (int) SingletonMonoBehaviour<GlobalData>.Instance.localize, 3, bossNo);
 
         if (mAlbumLocalizeList.Count > 0)
         {

@@ -481,8 +481,8 @@ public class GameSceneController : MonoBehaviour {
 		// When no enemies are left, the boss phase starts: the BGM fades, the gauge dims to half
 		// alpha, and the caution appears 1.2 s later.
 		if (localGameData.dGameEntity.RemainingZako > 0){
-			// The 5 is passed as given. The back-row cleanup depends on the remaining count.
-			_zakoBackCtrl.checkToDestroy(localGameData.dGameEntity.RemainingZako,5);
+			// The back-row cleanup depends on the remaining count.
+			_zakoBackCtrl.checkToDestroy(localGameData.dGameEntity.RemainingZako,ZakoFrontController.ZAKO_DISP_LIMIT);
 			_zakoFrontCtrl.zakoToFront();
 
 			//次のザコ追加分

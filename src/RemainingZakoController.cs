@@ -55,13 +55,13 @@ public class RemainingZakoController : MonoBehaviour
     {
         _dispRemainingCount = count;
 
-        int digit3Num1 = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, count);
-        int digit2Num1 = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, count);
-        int digit1Num1 = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, count);
+        int digit3Num = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, count);
+        int digit2Num = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, count);
+        int digit1Num = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, count);
 
-        imgRemainingZakoNumN__.sprite = _spriteChache.getScoreNumSprite(digit3Num1);
-        imgRemainingZakoNum_N_.sprite = _spriteChache.getScoreNumSprite(digit2Num1);
-        imgRemainingZakoNum__N.sprite = _spriteChache.getScoreNumSprite(digit1Num1);
+        imgRemainingZakoNumN__.sprite = _spriteChache.getScoreNumSprite(digit3Num);
+        imgRemainingZakoNum_N_.sprite = _spriteChache.getScoreNumSprite(digit2Num);
+        imgRemainingZakoNum__N.sprite = _spriteChache.getScoreNumSprite(digit1Num);
     }
 
     public void startDispRemainingZakoCount(int remainingCount)

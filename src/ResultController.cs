@@ -152,16 +152,16 @@ public class ResultController : MonoBehaviour {
         // Any negative score means "show blank", and the early Start call relies on this. Only
         // five digits are drawn, so higher digits of a larger score are not shown.
         if (score >= 0) {
-            var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
-            var score_N___N = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
-            var score__N__N = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
-            var score___N_N = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
-            var score____NN = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
-            imgResultScoreN____.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
-            imgResultScore_N___.sprite = _spriteChache.getScoreNumSprite(score_N___N);
-            imgResultScore__N__.sprite = _spriteChache.getScoreNumSprite(score__N__N);
-            imgResultScore___N_.sprite = _spriteChache.getScoreNumSprite(score___N_N);
-            imgResultScore____N.sprite = _spriteChache.getScoreNumSprite(score____NN);
+            var scoreNumN____ = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
+            var scoreNum_N___ = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
+            var scoreNum__N__ = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
+            var scoreNum___N_ = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
+            var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
+            imgResultScoreN____.sprite = _spriteChache.getScoreNumSprite(scoreNumN____);
+            imgResultScore_N___.sprite = _spriteChache.getScoreNumSprite(scoreNum_N___);
+            imgResultScore__N__.sprite = _spriteChache.getScoreNumSprite(scoreNum__N__);
+            imgResultScore___N_.sprite = _spriteChache.getScoreNumSprite(scoreNum___N_);
+            imgResultScore____N.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
             
         // CLEARを表示
         } else {
@@ -181,16 +181,16 @@ public class ResultController : MonoBehaviour {
         // This mirrors dispResultScore for the poster's bounty, and a negative value blanks all
         // five digits.
         if (score >= 0) {
-            var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
-            var score_N___N = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
-            var score__N__N = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
-            var score___N_N = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
-            var score____NN = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
-            imgResultBossScoreN____.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
-            imgResultBossScore_N___.sprite = _spriteChache.getScoreNumSprite(score_N___N);
-            imgResultBossScore__N__.sprite = _spriteChache.getScoreNumSprite(score__N__N);
-            imgResultBossScore___N_.sprite = _spriteChache.getScoreNumSprite(score___N_N);
-            imgResultBossScore____N.sprite = _spriteChache.getScoreNumSprite(score____NN);
+            var scoreNumN____ = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
+            var scoreNum_N___ = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
+            var scoreNum__N__ = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
+            var scoreNum___N_ = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
+            var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
+            imgResultBossScoreN____.sprite = _spriteChache.getScoreNumSprite(scoreNumN____);
+            imgResultBossScore_N___.sprite = _spriteChache.getScoreNumSprite(scoreNum_N___);
+            imgResultBossScore__N__.sprite = _spriteChache.getScoreNumSprite(scoreNum__N__);
+            imgResultBossScore___N_.sprite = _spriteChache.getScoreNumSprite(scoreNum___N_);
+            imgResultBossScore____N.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
             
         // CLEARを表示
         } else {

@@ -28,16 +28,16 @@ public class ScoreController : MonoBehaviour {
     /// does.
     /// </summary>
     public void dispScore(int score) {
-        var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
-        var score_N___N = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
-        var score__N__N = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
-        var score___N_N = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
-        var score____NN = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
-        imgScoreNumN____.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
-        imgScoreNum_N___.sprite = _spriteChache.getScoreNumSprite(score_N___N);
-        imgScoreNum__N__.sprite = _spriteChache.getScoreNumSprite(score__N__N);
-        imgScoreNum___N_.sprite = _spriteChache.getScoreNumSprite(score___N_N);
-        imgScoreNum____N.sprite = _spriteChache.getScoreNumSprite(score____NN);
+        var scoreNumN____ = _commonUtil.getDigitNum(CommonUtil.DIGIT.____N____, score);
+        var scoreNum_N___ = _commonUtil.getDigitNum(CommonUtil.DIGIT._____N___, score);
+        var scoreNum__N__ = _commonUtil.getDigitNum(CommonUtil.DIGIT.______N__, score);
+        var scoreNum___N_ = _commonUtil.getDigitNum(CommonUtil.DIGIT._______N_, score);
+        var scoreNum____N = _commonUtil.getDigitNum(CommonUtil.DIGIT.________N, score);
+        imgScoreNumN____.sprite = _spriteChache.getScoreNumSprite(scoreNumN____);
+        imgScoreNum_N___.sprite = _spriteChache.getScoreNumSprite(scoreNum_N___);
+        imgScoreNum__N__.sprite = _spriteChache.getScoreNumSprite(scoreNum__N__);
+        imgScoreNum___N_.sprite = _spriteChache.getScoreNumSprite(scoreNum___N_);
+        imgScoreNum____N.sprite = _spriteChache.getScoreNumSprite(scoreNum____N);
     }
 
     // 雑魚フェーズの通過の際獲得する得点

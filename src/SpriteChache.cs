@@ -102,16 +102,16 @@ public class SpriteChache : MonoBehaviour
         string spriteName;
 
         MBossAccess boss_access = new MBossAccess();
-        List<MBossEntity> boss_select_one_list = boss_access.selectData(MBossAccess.SELECT_PATERN.M_BOSS_SELECT_ALL,0,0,0);
+        List<MBossEntity> boss_list = boss_access.selectData(MBossAccess.SELECT_PATERN.M_BOSS_SELECT_ALL,0,0,0);
         // Slots are indexed by BossNo-1, so every BossNo must lie between 1 and Count+1; e.g.
         // BossNo 3 loads "Images/BustUp/BustUpBoss03" into slot 2.
-        this.spriteBossBustUp = new Sprite[boss_select_one_list.Count + 1];
+        this.spriteBossBustUp = new Sprite[boss_list.Count + 1];
 
-        for (int i = 0; i < boss_select_one_list.Count; i++)
+        for (int i = 0; i < boss_list.Count; i++)
         {
-            spriteName = "BustUpBoss0" + boss_select_one_list[i].BossNo;
+            spriteName = "BustUpBoss0" + boss_list[i].BossNo;
             Sprite loadbustup = Resources.Load<Sprite>(spriteRoot + spriteName);
-            this.spriteBossBustUp[(boss_select_one_list[i].BossNo - 1)] = loadbustup;
+            this.spriteBossBustUp[(boss_list[i].BossNo - 1)] = loadbustup;
         }
     }
 

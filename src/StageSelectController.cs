@@ -304,11 +304,11 @@ public class StageSelectController : MonoBehaviour {
 		bool isOpen = false;
 
 		MStageAccess mStageAccess = new MStageAccess ();
-		List<MStageEntity> className = mStageAccess.selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, stageNo, 0, 0);
+		List<MStageEntity> stageData = mStageAccess.selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, stageNo, 0, 0);
 
-		if (className.Count > 0) {
+		if (stageData.Count > 0) {
 			// 1のときに、すでに解放されているのでtrue
-			if (className [0].IsOpen != 0) {
+			if (stageData [0].IsOpen != 0) {
 				isOpen = true;
 			}
 		}
@@ -344,11 +344,11 @@ public class StageSelectController : MonoBehaviour {
 		int unlockScore = 0;
 
 		MStageAccess mStageAccess = new MStageAccess ();
-		List<MStageEntity> className = mStageAccess.selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, stage, 0, 0);
+		List<MStageEntity> stageData = mStageAccess.selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, stage, 0, 0);
 
-		if (className.Count > 0) {
+		if (stageData.Count > 0) {
 			// Returns 0 when the stage has no row.
-			unlockScore = className [0].OpenScore;
+			unlockScore = stageData [0].OpenScore;
 		}
 
 		return unlockScore;
@@ -513,12 +513,12 @@ public class StageSelectController : MonoBehaviour {
 		// 遷移画面は必ず暗くする
 		// UI戻す必要がない場合に、フェードインで表示
 		// 終わったらページ遷移を行う
-		float startAlpha = 0.75f;
+		float fadeDuration = 0.75f;
 		float goAlpha = 0.5f;
 		var mySequence = DOTween.Sequence();
 		// The arguments are endValue then duration: the overlay tweens to alpha 0.5 over 0.75 s,
-		// despite the name startAlpha, and the scene loads only after the tween finishes.
-		mySequence.Append(DOTween.ToAlpha(() => imgOverGround.color, color => imgOverGround.color = color, goAlpha, startAlpha)).SetEase(Ease.InExpo).OnComplete(()=> {
+		// and the scene loads only after the tween finishes.
+		mySequence.Append(DOTween.ToAlpha(() => imgOverGround.color, color => imgOverGround.color = color, goAlpha, fadeDuration)).SetEase(Ease.InExpo).OnComplete(()=> {
 			// ステージセレクト終了→ゲーム開始
 			SceneManager.LoadScene("MidScene");
 		});
@@ -575,12 +575,12 @@ public class StageSelectController : MonoBehaviour {
 	private void updateScoreUpEnable(int stage){
 		// そのステージのプレイ回数を取得しスコアアップ残プレイ回数にセット (ステージ開放時にプレイ回数はセットされている)
 		MStageAccess mStageAccess = new MStageAccess ();
-		List<MStageEntity> className = mStageAccess.selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, stage, 0, 0);
+		List<MStageEntity> stageData = mStageAccess.selectData(MStageAccess.SELECT_PATERN.M_STAGE_SELECT_BY_KEY, stage, 0, 0);
 
 		mStageAccess.updateData (stage, "ScoreUpEnable", 1);		// ブースト開始
-		// Reads className[0] with no count check, so a stage with no row throws here; the
+		// Reads stageData[0] with no count check, so a stage with no row throws here; the
 		// remaining boosted plays start from the stage's current PlayCount.
-		mStageAccess.updateData (stage, "ScoreUpPlayCount", className [0].PlayCount);		// 残プレイ回数
+		mStageAccess.updateData (stage, "ScoreUpPlayCount", stageData [0].PlayCount);		// 残プレイ回数
 	}
 
 	// ステージ状態表示

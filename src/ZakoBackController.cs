@@ -594,9 +594,9 @@ public class ZakoBackController : MonoBehaviour
 	{
 		foreach( Transform child in this.transform )
 		{
-			BackZakoObjectData backZakoOrderTrans = child.gameObject.GetComponent<BackZakoObjectData>();
-			int order = backZakoOrderTrans.getBackZakoOrder();
-			child.gameObject.transform.localPosition = getBackZakoPos(order-1, backZakoOrderTrans.getBackZakoPos());
+			BackZakoObjectData backZakoObjectData = child.gameObject.GetComponent<BackZakoObjectData>();
+			int order = backZakoObjectData.getBackZakoOrder();
+			child.gameObject.transform.localPosition = getBackZakoPos(order-1, backZakoObjectData.getBackZakoPos());
 
 			float scale = getBackZakoScale(order-1);
 			child.gameObject.transform.localScale = new Vector2(scale, scale);

@@ -554,9 +554,9 @@ public class ZakoFrontController : MonoBehaviour
 	{
 		foreach( Transform child in this.transform )
 		{
-			ZakoObjectData zakoOrderTrans = child.gameObject.GetComponent<ZakoObjectData>();
-			int order = zakoOrderTrans.getZakoOrder();
-			child.gameObject.transform.localPosition = getZakoPos(order-1, zakoOrderTrans.getZakoPos());
+			ZakoObjectData zakoObjectData = child.gameObject.GetComponent<ZakoObjectData>();
+			int order = zakoObjectData.getZakoOrder();
+			child.gameObject.transform.localPosition = getZakoPos(order-1, zakoObjectData.getZakoPos());
 
 			float scale = getZakoScale(order-1);
 			child.gameObject.transform.localScale = new Vector2(scale, scale);
