@@ -63,15 +63,15 @@ public class CloudController : MonoBehaviour
 
         for (int idx = 0; idx < cloud.Length; idx++) {
             var cloudIdx = idx;
-            var _posX = 0f;
+            var _diffRange = 0f;
             if (cloud[idx].transform.localPosition.x < 0f) {
-                _posX = Mathf.Abs(_lastXPos) - cloud[idx].transform.localPosition.x;
+                _diffRange = Mathf.Abs(_lastXPos) - cloud[idx].transform.localPosition.x;
             } else {
-                _posX = Mathf.Abs(_lastXPos) + cloud[idx].transform.localPosition.x;
+                _diffRange = Mathf.Abs(_lastXPos) + cloud[idx].transform.localPosition.x;
             }
             // Scales the duration by how much of the full range this cloud still has to travel, so
             // every cloud moves at the same speed.
-            var _durationSpeed = moveSpeed / (_moveRange / _posX);
+            var _durationSpeed = moveSpeed / (_moveRange / _diffRange);
 
             cloud[idx].transform.DOLocalMoveX(_lastXPos, _durationSpeed)
             .OnComplete(() => {

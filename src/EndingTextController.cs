@@ -59,7 +59,7 @@ public class EndingTextController : MonoBehaviour {
     /// <summary>
     /// 最終箇所のテキストNO
     /// </summary>
-    private int                                     _lastText;
+    private int                                     _lastTextNo;
     /// <summary>
     /// 現在のEndingText番号
     /// </summary>
@@ -150,27 +150,27 @@ public class EndingTextController : MonoBehaviour {
     private void setEndingTextPos()
     {
         // すべて表示文言がない場合の回避 最後の文言を判定
-        _lastText = 0;
-        // _lastText becomes the 1-based index of the last non-empty row, or stays 0 when all rows
+        _lastTextNo = 0;
+        // _lastTextNo becomes the 1-based index of the last non-empty row, or stays 0 when all rows
         // are empty.
         for(int i = 0; i < txtEndingText.Length; i++)
         {
             if(txtEndingText[i].text != string.Empty)
             {
-                _lastText = i+1;
+                _lastTextNo = i+1;
             }
         }
 
         // 文言間の空き
         float _txtSpace         = ( _defaultTextTopYPos + ( _txtHeight / 2 ) - _defaultTextBottomYPos + ( _txtHeight / 2 ) - ( _txtHeight * txtEndingText.Length ) ) / (float)( txtEndingText.Length - 1 );
         // 1文言目表示位置
-        float _txtDispStartXPos = _defaultTextTopYPos - ( ( txtEndingText.Length - _lastText ) * ( ( _txtHeight + _txtSpace ) / 2 ) );
+        float _txtDispStartYPos = _defaultTextTopYPos - ( ( txtEndingText.Length - _lastTextNo ) * ( ( _txtHeight + _txtSpace ) / 2 ) );
 
         // Every row is repositioned, including empty ones, at a fixed pitch of height plus gap.
         for(int i = 0; i < txtEndingText.Length; i++){
             // テキスト表示位置変更
             txtEndingText[i].transform.localPosition    = new Vector2( txtEndingText[i].transform.localPosition.x,
-                    _txtDispStartXPos - ( ( _txtHeight + _txtSpace ) * i )
+                    _txtDispStartYPos - ( ( _txtHeight + _txtSpace ) * i )
             );
         }
     }
@@ -189,12 +189,12 @@ public class EndingTextController : MonoBehaviour {
             DOTween.ToAlpha(()    => txtEndingText[textSubNo - 1].color,
                         color => txtEndingText[textSubNo - 1].color = color,
                          1f,  textDispFadeTime ).SetDelay(textDelayTime).OnComplete (() => {
-                            // When the just-shown row is _lastText, the next call gets toNext
+                            // When the just-shown row is _lastTextNo, the next call gets toNext
                             // false: it fades one more row and then schedules hiding. After the
                             // final array row there is no row left, so hiding is scheduled at once.
                             if(toNext == true && textSubNo < txtEndingText.Length){
                                 // 次のメッセージを表示するかどうか
-                                bool _lastTextFlg = ( textSubNo == _lastText ) ? true : false;
+                                bool _lastTextFlg = ( textSubNo == _lastTextNo ) ? true : false;
                                 dispEndingTextTween(textSubNo + 1, !_lastTextFlg);
                             }else{
                                 // テキスト消去Tween 開始
@@ -284,23 +284,23 @@ public class EndingTextController : MonoBehaviour {
     /// <returns>存在する場合はT false場合はF</returns>
     private bool checkEndingTextExist( ){
         // True when the current page still has any non-empty text for the active language.
-        bool _bl                    = false;
+        bool _exists                = false;
 
         // 言語判定分岐
         if(SingletonMonoBehaviour<GlobalData>.Instance.localize == GlobalData.LOCALIZE.JP)
         {
             for(int i = 0; i < txtEndingText.Length; i++){
                 if(txtEndingText[i].text != string.Empty){
-                    _bl     = true;
+                    _exists = true;
                     break;
                 }
             }
         }else{
             if(txtEndingTextAll.text != string.Empty){
-                _bl         = true;
+                _exists     = true;
             }
         }
 
-        return _bl;
+        return _exists;
     }
 }

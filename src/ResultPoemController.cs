@@ -103,10 +103,10 @@ public class ResultPoemController : MonoBehaviour {
         objPoemText.SetActive(true);
         // ----- 詩の文章
         var mPoemLocalizeAccess = new MResultPoemLocalizeAccess();
-        // This looks up the entry for the current poem with a second key of 2. When no row comes
-        // back, the text object is hidden, but the fade still runs.
+        // This looks up the US entry for the current poem. When no row comes back, the text
+        // object is hidden, but the fade still runs.
         var mPoemLocalizeList = mPoemLocalizeAccess.selectData(MResultPoemLocalizeAccess.SELECT_PATERN.M_RESULT_POEM_SELECT_BY_KEY, 
-            _localGameData.mResultPoemEntity.PoemNo, 2
+            _localGameData.mResultPoemEntity.PoemNo, (int)GlobalData.LOCALIZE.US
         );
         if (mPoemLocalizeList.Count > 0) {
             txtPeomText.text = mPoemLocalizeList[0].PoemText;

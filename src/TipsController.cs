@@ -28,7 +28,7 @@ public class TipsController : MonoBehaviour {
     /// <summary>
     /// Sorts by TipsLevel descending, so the highest-level tip is first.
     /// </summary>
-    Comparison<MTipsEntity> hn = delegate(MTipsEntity a, MTipsEntity b) {
+    Comparison<MTipsEntity> compareTipsLevelDesc = delegate(MTipsEntity a, MTipsEntity b) {
         return b.TipsLevel - a.TipsLevel;
     };
 
@@ -66,7 +66,7 @@ public class TipsController : MonoBehaviour {
             int val = UnityEngine.Random.Range(0, mTipsEntity.Count);
             tipsEntity = mTipsEntity[val];
         }else{
-            mTipsEntity.Sort(hn);
+            mTipsEntity.Sort(compareTipsLevelDesc);
             tipsEntity = mTipsEntity[0];
         }
 

@@ -266,15 +266,15 @@ public class TutorialController : MonoBehaviour {
     private void dispChudon(){
         imgTutorialChudon.gameObject.SetActive(true);
 
-        float _moveVal1 = 3f;
-        float _moveVal2 = 0.1f;
+        float _moveY = 3f;
+        float _moveTime = 0.1f;
         Vector2 _chudonPos = imgTutorialChudon.transform.localPosition;
         
         Sequence _chudonSeq = DOTween.Sequence();
         SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se_explosion");
         // Bounces 3 units up and down every 0.1 s forever; the tween is not stored, so it is never
         // killed here.
-        _chudonSeq.Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y + _moveVal1, _moveVal2)).SetEase(Ease.Linear).Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y - _moveVal1, _moveVal2)).SetEase(Ease.Linear).SetLoops(-1);
+        _chudonSeq.Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y + _moveY, _moveTime)).SetEase(Ease.Linear).Append(imgTutorialChudon.transform.DOLocalMoveY(_chudonPos.y - _moveY, _moveTime)).SetEase(Ease.Linear).SetLoops(-1);
     }
 
     /// <summary>
@@ -426,9 +426,9 @@ public class TutorialController : MonoBehaviour {
         btnTutorialNext.gameObject.SetActive(true);
 
         //フレーム動かす
-        Sequence _closeSeq = DOTween.Sequence();
+        Sequence _nextSeq = DOTween.Sequence();
         // Slides 15 units back left to where it started while fading in.
-        _closeSeq.Append(DOTween.To(
+        _nextSeq.Append(DOTween.To(
             () => btnColor,
             (Color color) => {
                 btnColor = color;
