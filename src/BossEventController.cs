@@ -211,8 +211,8 @@ public class BossEventController : MonoBehaviour
         // ローカライズの影響
         if (GlobalData.Instance.localize == GlobalData.LOCALIZE.JP)
         {
-            // Speeds 1 to 3 give a smaller delay per character for non-JP text; any other value
-            // keeps 0.05s.
+            // Speeds 1 to 3 set the delay per character (smaller for non-JP text, below); any
+            // other value keeps 0.05s.
             switch (_textDispSpeed)
             {
                 case 1:

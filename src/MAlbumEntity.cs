@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The column list below has no Checked column, so Checked keeps its default of 0 unless code
-/// elsewhere sets it.
+/// The column list below has no Checked column; MAlbumAccess reads it from the row like the others.
 /// </summary>
 public class MAlbumEntity
 {

@@ -10,8 +10,8 @@ public class MStageAccess {
     private SqliteDatabase sqlDB;
 
     /// <summary>
-    /// Only this class keeps the file name in a constant; the other access classes repeat the same
-    /// literal, so a rename has to change them all.
+    /// MAlertAccess and MBossEventAccess keep the file name in a constant too; the other access
+    /// classes repeat the same literal, so a rename has to change them all.
     /// </summary>
     private const string dbName = "MB.sqlite";
 
