@@ -28,13 +28,13 @@ static class GameScene
         Kit.ScreenTap(taps, "screenTap", "screenTapOff");
 
         var backGround = Kit.Obj("ObjStageBackGround", null, true, typeof(BackGroundController));
-        var cloud = Kit.Obj("ObjCloud1", backGround, true, typeof(CloudController));
-        var clouds = cloud.GetComponent<CloudController>();
-        clouds.cloud = new[] { Kit.Obj("SprtCloud1", cloud, true, typeof(SpriteRenderer)), Kit.Obj("SprtCloud2", cloud, true, typeof(SpriteRenderer)) };
-        clouds.cloud[0].transform.localPosition = new Vector3(2f, 0f, 0f);
-        clouds.cloud[1].transform.localPosition = new Vector3(-2f, 0f, 0f);
-        clouds.moveSpeed = 60f;
-        Kit.Set(backGround.GetComponent<BackGroundController>(), "objCloud", new[] { cloud });
+        var layer = Kit.Obj("ObjCloud1", backGround, true, typeof(CloudController));
+        var ctrl = layer.GetComponent<CloudController>();
+        ctrl.cloud = new[] { Kit.Obj("SprtCloud1", layer, true, typeof(SpriteRenderer)), Kit.Obj("SprtCloud2", layer, true, typeof(SpriteRenderer)) };
+        ctrl.cloud[0].transform.localPosition = new Vector3(2f, 0f, 0f);
+        ctrl.cloud[1].transform.localPosition = new Vector3(-2f, 0f, 0f);
+        ctrl.moveSpeed = 60f;
+        Kit.Set(backGround.GetComponent<BackGroundController>(), "objCloud", new[] { layer });
 
         // The rider: intro -> standbyAfter; ready pose (Attack 9); jump (Attack 1-3, ToAttack) -> explosion, clash;
         // landing, failed, revival and winning clips each call back at their end.

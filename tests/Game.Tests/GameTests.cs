@@ -334,7 +334,7 @@ public class GameTests
         PlayToResult(s);
         string output = s.Do("tapShare", "wait 0.1");
         byte[] png = File.ReadAllBytes(Path.Combine(s.DataDir, "screenSht.png"));
-        Assert.Equal(1334 - (int)(1334 * 0.085f), (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
+        Assert.Equal(Screen.height - (int)(Screen.height * 0.085f), (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
         Assert.Contains("[share] text: #", output);
         Assert.Contains("https://links.example/ios", output);
         Assert.Contains("screenSht.png", output);
